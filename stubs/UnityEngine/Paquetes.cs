@@ -1,0 +1,128 @@
+// Stand-in for Unity's NavMeshAgent (no navmesh: it walks straight at its destination), the
+// PlayableDirector (time runs with frames), the audio mixer, and the outside packages the scripts
+// use: UnityStandardAssets' CrossPlatformInput and ImageEffects, and three CameraFilterPack
+// behaviours (they keep their values; nothing draws). Not Unity, not those packages.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour
+    {
+        Vector3 destino;
+        bool conRuta;
+        public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
+        public bool isStopped, updatePosition = true, updateRotation = true, autoBraking = true;
+        public Vector3 velocity { get; set; }
+        public Vector3 nextPosition { get => transform.position; set { if (updatePosition) transform.position = value; } }
+        public bool isOnNavMesh => true;
+        public bool hasPath => conRuta;
+        public bool pathPending => false;
+        public Vector3 destination { get => destino; set => SetDestination(value); }
+        public float remainingDistance => conRuta ? Vector3.Distance(transform.position, destino) : 0;
+        public bool SetDestination(Vector3 d) { destino = d; conRuta = true; return true; }
+        public void ResetPath() => conRuta = false;
+        public void Stop() => isStopped = true;
+        public void Resume() => isStopped = false;
+        public bool Warp(Vector3 p) { transform.position = p; conRuta = false; return true; }
+        public void Move(Vector3 d) => transform.position += d;
+
+        void Update()
+        {
+            if (!conRuta || isStopped) { velocity = Vector3.zero; return; }
+            Vector3 antes = transform.position;
+            Vector3 siguiente = Vector3.MoveTowards(antes, destino, speed * Time.deltaTime);
+            if (updatePosition) transform.position = siguiente;
+            velocity = Time.deltaTime > 0 ? (siguiente - antes) / Time.deltaTime : Vector3.zero;
+            Vector3 dir = destino - antes; dir.y = 0;
+            if (updateRotation && dir.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(dir);
+        }
+    }
+}
+
+namespace UnityEngine.Playables
+{
+    public enum PlayState { Paused, Playing, Delayed }
+    public enum DirectorWrapMode { Hold, Loop, None }
+    public class PlayableAsset : Object { public double duration = 1; }
+
+    public class PlayableDirector : Behaviour
+    {
+        public PlayableAsset playableAsset;
+        public DirectorWrapMode extrapolationMode = DirectorWrapMode.None;
+        public bool playOnAwake;
+        public double time, initialTime;
+        public PlayState state { get; private set; }
+        public double duration => playableAsset != null ? playableAsset.duration : 0;
+        public event Action<PlayableDirector> stopped;
+        public void Play() { state = PlayState.Playing; }
+        public void Play(PlayableAsset a) { playableAsset = a; Play(); }
+        public void Pause() => state = PlayState.Paused;
+        public void Resume() => state = PlayState.Playing;
+        public void Stop() { bool sonaba = state == PlayState.Playing; state = PlayState.Paused; time = 0; if (sonaba) stopped?.Invoke(this); }
+        public void Evaluate() { }
+
+        void Awake() { if (playOnAwake) Play(); }
+        void Update()
+        {
+            if (state != PlayState.Playing) return;
+            time += Time.deltaTime;
+            if (time >= duration)
+            {
+                if (extrapolationMode == DirectorWrapMode.Loop) time %= Math.Max(duration, 1e-6);
+                else if (extrapolationMode == DirectorWrapMode.Hold) time = duration;
+                else Stop();
+            }
+        }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object { }
+    public class AudioMixerGroup : Object { public AudioMixer audioMixer; }
+    public class AudioMixerSnapshot : Object
+    {
+        public AudioMixer audioMixer;
+        /// <summary>The last snapshot transitioned to, per mixer (null mixer shared).</summary>
+        public static AudioMixerSnapshot ultimo;
+        public void TransitionTo(float t) => ultimo = this;
+    }
+}
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+    public static class CrossPlatformInputManager
+    {
+        static readonly HashSet<string> pulsados = new HashSet<string>();
+        static readonly Dictionary<string, int> bajadas = new Dictionary<string, int>(), subidas = new Dictionary<string, int>();
+        static readonly Dictionary<string, float> ejes = new Dictionary<string, float>();
+
+        // Pressed between frames (by the host's pointer events), a button is down on the next frame.
+        static bool EnEsteFotograma(Dictionary<string, int> d, string n) => d.TryGetValue(n, out int f) && f == UnityEngine.Time.frameCount;
+
+        public static bool GetButton(string n) => pulsados.Contains(n);
+        public static bool GetButtonDown(string n) => EnEsteFotograma(bajadas, n);
+        public static bool GetButtonUp(string n) => EnEsteFotograma(subidas, n);
+        public static float GetAxis(string n) => ejes.TryGetValue(n, out float v) ? v : 0;
+        public static float GetAxisRaw(string n) => GetAxis(n);
+        public static void SetButtonDown(string n) { pulsados.Add(n); bajadas[n] = UnityEngine.Time.frameCount + 1; }
+        public static void SetButtonUp(string n) { pulsados.Remove(n); subidas[n] = UnityEngine.Time.frameCount + 1; }
+        public static void SetAxis(string n, float v) => ejes[n] = v;
+        public static void SetAxisZero(string n) => ejes[n] = 0;
+        internal static void Reiniciar() { pulsados.Clear(); bajadas.Clear(); subidas.Clear(); ejes.Clear(); }
+    }
+}
+
+namespace UnityStandardAssets.ImageEffects
+{
+    public class PostEffectsBase : UnityEngine.MonoBehaviour { }
+    public class Bloom : PostEffectsBase { public float bloomIntensity = 0.5f, bloomThreshold = 0.5f; public UnityEngine.Shader lensFlareShader, screenBlendShader, blurAndFlaresShader, brightPassFilterShader; }
+    public class MotionBlur : PostEffectsBase { public float blurAmount = 0.8f; public UnityEngine.Shader shader; }
+    public class VignetteAndChromaticAberration : PostEffectsBase { public float intensity = 0.375f, chromaticAberration = 0.2f, blur; public UnityEngine.Shader vignetteShader, separableBlurShader, chromAberrationShader; }
+}
+
+public class CameraFilterPack_TV_WideScreenHorizontal : UnityEngine.MonoBehaviour { public float Size = 0.55f, Smooth = 0.01f; }
+public class CameraFilterPack_FX_EarthQuake : UnityEngine.MonoBehaviour { public float Speed = 15, X = 0.008f, Y = 0.008f; }
+public class CameraFilterPack_AAA_Blood_Plus : UnityEngine.MonoBehaviour { public float Blood_1, Blood_2, Blood_3, Blood_4, Blood_5, Blood_6, Blood_7, Blood_8, Blood_9, Blood_10, LightReflect = 0.5f; }

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Fades the Image on this object, as ControlFades.fade does but with no loading object: true
-/// goes from clear to black, false from black to clear, over tiempoFade seconds. A fade to black
-/// stays black; a fade to clear hides the image at the end.
+/// goes from clear to black, false from black to clear, over tiempoFade seconds. At either end the
+/// image is hidden.
 /// </summary>
 public class FadeInterFaz : MonoBehaviour
 {
@@ -30,10 +30,7 @@ public class FadeInterFaz : MonoBehaviour
             if (transicion > 1f || transicion < 0f)
             {
                 estaEnTransicion = false;
-                if (!estaActivado)
-                {
-                    imagenFade.enabled = false;
-                }
+                imagenFade.enabled = false;
             }
         }
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Save panel on "CanvasGuardar": it fades in when shown, its save button writes the game and its
@@ -7,32 +6,10 @@ using UnityEngine.UI;
 /// </summary>
 public class GuardarPartida : MonoBehaviour
 {
-    public Image imagenFade;
+    // The panel's fade image.
+    public FadeInterFaz imagenFade;
     public float duracion = 1f;
-    private bool estaEnTransicion;
-    private float transicion;
-    private bool estaActivado;
     private EventosMapa eventosMapa;
-
-    private void Awake()
-    {
-        transicion = 0.0f;
-    }
-
-    void Update()
-    {
-        if (estaEnTransicion)
-        {
-            transicion += estaActivado ? Time.deltaTime * (1 / duracion) : -Time.deltaTime * (1 / duracion);
-            imagenFade.color = Color.Lerp(new Color(0, 0, 0, 0), Color.black, transicion);
-
-            if (transicion > 1f || transicion < 0f)
-            {
-                estaEnTransicion = false;
-                imagenFade.enabled = false;
-            }
-        }
-    }
 
     /// <summary>
     /// As ControlFades.fade: accion true fades to black, false from black to clear (the panel
@@ -41,10 +18,7 @@ public class GuardarPartida : MonoBehaviour
     public void activarFade(bool accion, EventosMapa em)
     {
         eventosMapa = em;
-        imagenFade.enabled = true;
-        estaActivado = accion;
-        estaEnTransicion = true;
-        transicion = estaActivado ? 0 : 1;
+        imagenFade.fade(accion, duracion);
     }
 
     // Boton guardar: one more save, recorded under this map's name, then the file is written.

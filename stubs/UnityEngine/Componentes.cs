@@ -103,7 +103,8 @@ namespace UnityEngine
             bool dio = false;
             foreach (Collider c in Colisionadores(mascara, q))
             {
-                if (c.bounds.IntersectRay(rayo, out float dist) && dist <= mejor)
+                // As in Unity, a collider that holds the ray's origin is not hit.
+                if (!c.bounds.Contains(o) && c.bounds.IntersectRay(rayo, out float dist) && dist <= mejor)
                 {
                     mejor = dist; dio = true;
                     hit = new RaycastHit { collider = c, distance = dist, point = rayo.GetPoint(dist), normal = -rayo.direction };

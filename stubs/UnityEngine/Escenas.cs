@@ -99,6 +99,7 @@ namespace UnityEngine.SceneManagement
                     {
                         foreach (GameObject go in Mundo.objetos.ToList())
                             if (go && go.escena != Mundo.EscenaPersistente && go.transform.parent == null) Mundo.DestruirAhora(go);
+                        foreach (int i in cargadas) Anfitrion.Registrar("descargada " + i + " " + Nombre(i));
                         cargadas.Clear();
                         activa = p.indice;
                     }

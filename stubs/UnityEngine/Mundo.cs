@@ -162,6 +162,8 @@ namespace UnityEngine
                     b.corrutinas.RemoveAll(co => co.terminada);
                 }
             }
+            // The animators' step: scripts beside an Animator get OnAnimatorMove.
+            foreach (MonoBehaviour b in Activos()) if (b.iniciado && b.isActiveAndEnabled && b.GetComponent<Animator>() is Animator a && a.enabled) Mensaje(b, "OnAnimatorMove");
             foreach (MonoBehaviour b in Activos()) if (b.iniciado && b.isActiveAndEnabled) Mensaje(b, "LateUpdate");
             Extras.FinDeFotograma?.Invoke();
             foreach (var d in destrucciones.ToList())

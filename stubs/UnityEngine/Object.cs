@@ -25,7 +25,7 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destruido;
         public override int GetHashCode() => base.GetHashCode();
         public int GetInstanceID() => base.GetHashCode();
-        public override string ToString() => name + " (" + GetType().Name + ")";
+        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t)

@@ -40,7 +40,8 @@ public class EventoCinematicaReliquias : GestorEventos
     public override void terminarEvento()
     {
         gce.cargarNuevaEscena(25);        
-        StartCoroutine(yieldTerminarEvento());
+        // Runs on the player, which outlives this map when scene 25 replaces it.
+        eventosMapa.StartCoroutine(yieldTerminarEvento());
     }
 
     public override void armandoEventoId(int num1, int num2, int num3) { }

@@ -62,9 +62,10 @@ public class EventoIntercambioPj : GestorEventos
 
     public override void terminarEvento()
     {
-        // The new scene is requested before progress is written, in the same call.
+        // The new scene is requested before progress is written, in the same call. The rest runs
+        // on the player, which outlives this map when scene 30 replaces it.
         gce.cargarNuevaEscena(30);
-        StartCoroutine(yieldTerminarEvento());
+        eventosMapa.StartCoroutine(yieldTerminarEvento());
         ControlPersistencia.controlPersistencia.datosMapas[temporalIdEvento[0], temporalIdEvento[1], temporalIdEvento[2]] = 1;
     }
 
@@ -79,8 +80,8 @@ public class EventoIntercambioPj : GestorEventos
 
     }
     /// <summary>
-    /// This trigger only stores the player's components; activarEvento has to be called from
-    /// elsewhere, and it throws if the player has not entered yet.
+    /// The player entering the trigger (armed by verificarEvento) stores its components and
+    /// starts the event.
     /// </summary>
     private void OnTriggerEnter(Collider objColision)
     {
@@ -89,6 +90,7 @@ public class EventoIntercambioPj : GestorEventos
 
             eventosMapa = objColision.GetComponent<EventosMapa>();
             fades = objColision.GetComponent<BtnInteraccionAcciones>();
+            activarEvento();
 
         }
     }

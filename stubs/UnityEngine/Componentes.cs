@@ -220,8 +220,10 @@ namespace UnityEngine
         public void SetTexture(string n, Texture t) => valores[n] = t;
         public void SetTextureOffset(string n, Vector2 o) { valores[n] = o; if (n == "_MainTex") mainTextureOffset = o; }
         public Vector2 GetTextureOffset(string n) => valores.TryGetValue(n, out object v) ? (Vector2)v : mainTextureOffset;
-        public void EnableKeyword(string k) => valores[k] = true;
-        public void DisableKeyword(string k) => valores[k] = false;
+        // Keywords are apart from properties: a shader keyword may share a property's name.
+        readonly HashSet<string> palabras = new HashSet<string>();
+        public void EnableKeyword(string k) => palabras.Add(k);
+        public void DisableKeyword(string k) => palabras.Remove(k);
     }
 
     public class Renderer : Component

@@ -45,6 +45,8 @@ public class GestorCondicionesPuz : GestorPuzzles{
 		// it is reset to 0 only on failure.
 		if (auxcon==10) {
 			print (" puzzle resuelto ");
+			puzzleActivado = 1;
+			ControlPersistencia.controlPersistencia.datosMapas[temporalId[0], temporalId[1], temporalId[2]] = 1;
 			return true;
 		}else{
 			auxcon=0;

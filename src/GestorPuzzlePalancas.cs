@@ -75,6 +75,7 @@ public class GestorPuzzlePalancas : GestorPuzzles
             {
                 comprobarPalancas();
                 auxTiempoAbriendoPuerta = 0;
+                activarEventoAbrirPuerta = false;
                 salirPuzzle();
             }
         }

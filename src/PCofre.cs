@@ -61,7 +61,7 @@ public class PCofre : MonoBehaviour {
             if (transform.eulerAngles.z >= gradosRotacion)
             {
                 rotar180 = false;
-                if(gradosRotacion >= 359f)
+                if(gradosRotacion >= 358f)
                 {
                     z = 0;
                     gradosRotacion = 0.2f;
@@ -78,7 +78,7 @@ public class PCofre : MonoBehaviour {
                         gradosRotacion = 359;
                     }
                     else { 
-                        gradosRotacion += 90f;
+                        gradosRotacion = Mathf.Min(gradosRotacion + 90f, 358.2f);
                     }
                 }
                 else

@@ -47,6 +47,13 @@ public class AccionesAscensor1y2 : Mecanismo
         movimientos.capsCol.enabled = true;
         if (ascensorParalelo)
         {
+            // The parallel lift moves with this lift's player references; the player may never
+            // have entered its trigger.
+            if (ascensorParalelo is AccionesAscensor1y2 paralelo)
+            {
+                paralelo.eventosMapa = eventosMapa;
+                paralelo.movimientos = movimientos;
+            }
             ascensorParalelo.accionMecanismo();
         }
         if (abajo)

@@ -56,13 +56,15 @@ public class Generador2 : Mecanismo {
 
     void OnTriggerEnter(Collider col)
     {
-        // Only the first player contact is taken, and ascensor3 gets the same references.
+        // Only the first player contact is taken, and both lifts it drives get the same references.
         if (col.CompareTag("Player") && eventosMapa == null)
         {
             eventosMapa = col.GetComponent<EventosMapa>();
             movimientos = col.GetComponent<movAnimRbdy>();
             ascensor3.eventosMapa = eventosMapa;
             ascensor3.movimientos = movimientos;
+            ascensor2.eventosMapa = eventosMapa;
+            ascensor2.movimientos = movimientos;
         }
     }
 

@@ -73,11 +73,12 @@ public class CinematicaAscensor : GestorEventos {
 
 	IEnumerator yieldTerminarEvento ()
 	{
+		// Set before the wait: scene 42 replaces this map (and stops this coroutine) at once, and
+		// its GestorEscena reads the flag to place the player at its start point.
+		ControlPersistencia.controlPersistencia.iniciandoPartida = true;
 		yield return new WaitForSeconds(1.8f);
 		gce.ge.ga.accionSalirCinematica();
 		eventosMapa.offVisualComponentsCinematic(true);
-		// Flags the next scene to start as a fresh game session once the cutscene exit runs.
-		ControlPersistencia.controlPersistencia.iniciandoPartida = true;
 	}
 	void OnTriggerEnter(Collider objColision)
 	{

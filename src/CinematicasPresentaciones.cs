@@ -18,10 +18,11 @@ public class CinematicasPresentaciones : GestorEventos
 
 	public int[] temporalIdEvento = new int[3];
 
-	void Start()
+	void Awake()
 	{
 		// Wait length in seconds before terminarEvento runs; it must cover the whole cinematic
-		// loaded as 6.
+		// loaded as 6. Set in Awake: GestorEscena.Start may call verificarEvento (which starts the
+		// timer) before this object's Start.
 		duracionEvento = 24.2f;
 	}
 

@@ -14,7 +14,9 @@ public class EventoCinematicaBosque : GestorEventos
     [SerializeField] private ItemDocumento itemEvento;
     public int[] temporalIdEvento = new int[3];
 
-    private void Start()
+    // Awake, not Start: GestorEscena.Start may call verificarEvento (which starts the timer)
+    // before this object's Start.
+    private void Awake()
     {
         duracionEvento = 52;
     }

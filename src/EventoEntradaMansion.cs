@@ -20,8 +20,8 @@ public class EventoEntradaMansion : GestorEventos
 
     public int[] temporalIdEvento = new int[3];
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake, not Start: GestorEscena.Start may call verificarEvento before this object's Start.
+    void Awake()
     {
         // This falls back to a GestorEscena on the same object. Without one, activarEvento does
         // nothing.

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine.AI
 {
-    public class NavMeshAgent : Behaviour
+    public class NavMeshAgent : MonoBehaviour // a MonoBehaviour here so the frame loop runs its Update
     {
         Vector3 destino;
         bool conRuta;
@@ -47,7 +47,7 @@ namespace UnityEngine.Playables
     public enum DirectorWrapMode { Hold, Loop, None }
     public class PlayableAsset : Object { public double duration = 1; }
 
-    public class PlayableDirector : Behaviour
+    public class PlayableDirector : MonoBehaviour // a MonoBehaviour here so the frame loop runs its Awake and Update
     {
         public PlayableAsset playableAsset;
         public DirectorWrapMode extrapolationMode = DirectorWrapMode.None;

@@ -122,6 +122,9 @@ public class RecibirAtaquesBoss : DamageManager
             sonidosBoss.reproducirSonido("DerribarBoss");
             capsulaCol.enabled = false;
             bossIA.enabled = false;
+            // BossIA steers the agent only while enabled; left on, the agent would carry the body on
+            // to the player's last position.
+            bossIA.agent.enabled = false;
             // Set before the method ends so later hits in the negative range do nothing; the
             // component is also disabled.
             muerto = true;

@@ -30,7 +30,7 @@ namespace UnityEngine.AI
 
         void Update()
         {
-            if (!conRuta || isStopped) { velocity = Vector3.zero; return; }
+            if (!conRuta || isStopped || remainingDistance <= stoppingDistance) { velocity = Vector3.zero; return; }
             Vector3 antes = transform.position;
             Vector3 siguiente = Vector3.MoveTowards(antes, destino, speed * Time.deltaTime);
             if (updatePosition) transform.position = siguiente;

@@ -39,20 +39,9 @@ public class EnemigosTests : PruebaJuego
         Anfitrion.Segundos(segundos);
     }
 
-    /// <summary>An inspector value, public or [SerializeField] private.</summary>
-    static void Campo(object o, string nombre, object valor)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(nombre, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(o, valor); return; }
-        }
-        throw new MissingFieldException(o.GetType().Name, nombre);
-    }
-
     static void CampoSiHay(object o, string nombre, object valor)
     {
-        if (o.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) Campo(o, nombre, valor);
+        if (o.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) Inspector(o, nombre, valor);
     }
 
     static readonly AudioClip[] Sonidos = new[] { "FlechazoCuerpo", "ExplosionFlecha", "GoreMonstruos", "DogDie", "DogAttack", "DogStand",
@@ -102,8 +91,8 @@ public class EnemigosTests : PruebaJuego
         explosion.SetActive(false);
         Escenas.Objeto("Sombra", t).AddComponent<MeshRenderer>();
 
-        Campo(ia, "colManos", colGolpe);
-        Campo(ra, "vida", vida);
+        Inspector(ia, "colManos", colGolpe);
+        Inspector(ra, "vida", vida);
         CampoSiHay(ra, "collidersCuerpo", new[] { colCuerpo });
         CampoSiHay(ra, "explosionEnemigo", explosion);
         CampoSiHay(ra, "luzExplosion", luz);
@@ -354,7 +343,7 @@ public class EnemigosTests : PruebaJuego
         espalda.tag = "golpeEspalda";
         espalda.AddComponent<BoxCollider>().isTrigger = true;
         espalda.AddComponent<Ataques>().damageAmount = 25;
-        Campo(ra, "itemsDrop", drops);
+        Inspector(ra, "itemsDrop", drops);
         return ra;
     }
 
@@ -492,7 +481,7 @@ public class EnemigosTests : PruebaJuego
         }, mapa =>
         {
             jefe = Enemigo<BossLabIA, RecibirAtaquesBossLab>("JefeLaboratorio", mapa, new Vector3(-5.5f, 0, 4), 30, 15);
-            Campo(jefe, "ge", mapa.GetComponent<GestorEscena>());
+            Inspector(jefe, "ge", mapa.GetComponent<GestorEscena>());
             bruja = Enemigo<BrujaIA, RecibirAtaquesBruja>("Bruja", mapa, new Vector3(5, 0, 4), 30, 15);
             criatura = Enemigo<CriaturaIA, RecibirAtaquesCriatura>("Criatura", mapa, new Vector3(0, 0, 10), 30, 15);
             return new DamageManager[] { jefe, bruja, criatura }.Select(e => e.GetComponent<EnemyManager>()).ToArray();

@@ -60,13 +60,6 @@ public class HistoriaTests : PruebaJuego
         Anfitrion.Mensaje(jugador, "OnTriggerEnter", c.GetComponent<Collider>());
     }
 
-    static void Interaccion()
-    {
-        CrossPlatformInputManager.SetButtonDown("Interaccion");
-        Anfitrion.Fotogramas(1);
-        CrossPlatformInputManager.SetButtonUp("Interaccion");
-    }
-
     /// <summary>An event on its own trigger object, in the map's next event slot.</summary>
     static T Evento<T>(GestorEscena ge, Vector3 pos, bool disparadorActivo = true) where T : GestorEventos
     {
@@ -80,17 +73,6 @@ public class HistoriaTests : PruebaJuego
     }
 
     static GameObject Obj(string nombre, float x = 0, float z = 0) => Escenas.Objeto(nombre, null, new Vector3(x, 0, z));
-
-    /// <summary>An inspector value, public or [SerializeField] private.</summary>
-    static void Campo(object o, string nombre, object valor)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(nombre, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(o, valor); return; }
-        }
-        throw new MissingFieldException(o.GetType().Name, nombre);
-    }
 
     /// <summary>A timeline as a scene holds it: off, playing once enabled.</summary>
     static PlayableDirector Timeline(double duracion)
@@ -115,7 +97,7 @@ public class HistoriaTests : PruebaJuego
         cuadro.gameObject.AddComponent<AudioSource>();
         BoxCollider marco = Escenas.Objeto("Marco", cuadro.transform).AddComponent<BoxCollider>();
         marco.enabled = false;
-        Campo(cuadro, "colCuadro", marco);
+        Inspector(cuadro, "colCuadro", marco);
 
         var vidrio = Evento<EventoRomperVidrio>(ge, new Vector3(3, 1, 8));
         vidrio.tag = "InteraccionProyectil";
@@ -150,17 +132,17 @@ public class HistoriaTests : PruebaJuego
     {
         GestorCargaEscenas gce = ge.GetComponent<GestorCargaEscenas>();
         var pelea = Evento<FinalBossFight>(ge, new Vector3(0, 0, 8), false);
-        Campo(pelea, "duracionEvento", 20f);
-        Campo(pelea, "posicionFinalPj", Obj("PosicionFinalPj", 0, 10).transform);
-        Campo(pelea, "puerta1", Obj("Puerta1", 0, -2).AddComponent<Puertas>());
-        Campo(pelea, "gce", gce);
+        Inspector(pelea, "duracionEvento", 20f);
+        Inspector(pelea, "posicionFinalPj", Obj("PosicionFinalPj", 0, 10).transform);
+        Inspector(pelea, "puerta1", Obj("Puerta1", 0, -2).AddComponent<Puertas>());
+        Inspector(pelea, "gce", gce);
         var final = Obj("FinalCinematic").AddComponent<FinalCinematic>();
         var alternativo = Obj("AlternativeEnding").AddComponent<AlternativeEnding>();
-        Campo(final, "duracionEvento", 30f);
-        Campo(final, "gce", gce);
-        Campo(final, "finalAlternativo", alternativo);
-        Campo(alternativo, "duracionEvento", 40f);
-        Campo(alternativo, "gce", gce);
+        Inspector(final, "duracionEvento", 30f);
+        Inspector(final, "gce", gce);
+        Inspector(final, "finalAlternativo", alternativo);
+        Inspector(alternativo, "duracionEvento", 40f);
+        Inspector(alternativo, "gce", gce);
 
         GameObject prefabs = Obj("PrefabsBoss");
         prefabs.SetActive(false);
@@ -181,7 +163,7 @@ public class HistoriaTests : PruebaJuego
     /// <summary>A UI button whose OnClick is the ending's return to the title.</summary>
     static void Boton(EndGameReturnMenu menu)
     {
-        Campo(menu, "gce", menu.GetComponent<GestorCargaEscenas>());
+        Inspector(menu, "gce", menu.GetComponent<GestorCargaEscenas>());
         menu.gameObject.AddComponent<Button>().onClick.AddListener(menu.goToMenu);
     }
 
@@ -236,7 +218,7 @@ public class HistoriaTests : PruebaJuego
             var ev = Evento<EventoHabitacionPolicia>(ge, new Vector3(0, 0, 8));
             ev.gce = ge.GetComponent<GestorCargaEscenas>();
             ev.policeman = Obj("Policia", 6, 12);
-            Campo(ev, "pjPosition", Obj("PosicionPj", 6, 9).transform);
+            Inspector(ev, "pjPosition", Obj("PosicionPj", 6, 9).transform);
         };
         Empezar(20);
         EventoHabitacionPolicia evento = Object.FindObjectOfType<EventoHabitacionPolicia>();
@@ -367,9 +349,9 @@ public class HistoriaTests : PruebaJuego
         {
             if (i != 16) return;
             var ev = Evento<EventoVentana>(ge, new Vector3(0, 0, 8));
-            Campo(ev, "timeLine1", Timeline(5));
-            Campo(ev, "duracionEvento", 5f);
-            Campo(ev, "camaraEvento", Obj("CamaraTimeline").AddComponent<Camera>());
+            Inspector(ev, "timeLine1", Timeline(5));
+            Inspector(ev, "duracionEvento", 5f);
+            Inspector(ev, "camaraEvento", Obj("CamaraTimeline").AddComponent<Camera>());
         };
         Empezar(16);
         EventoVentana evento = Object.FindObjectOfType<EventoVentana>();

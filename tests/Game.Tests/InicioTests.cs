@@ -105,8 +105,7 @@ public class InicioTests : PruebaJuego
         ControlPersistencia.controlPersistencia.vidaPersonaje = 0;
         EndGameReturnMenu menu = null;
         Anfitrion.Construir(() => menu = new GameObject("Menu").AddComponent<EndGameReturnMenu>());
-        typeof(EndGameReturnMenu).GetField("gce", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(menu, GameObject.Find("GestorEscena").GetComponent<GestorCargaEscenas>());
+        Inspector(menu, "gce", GameObject.Find("GestorEscena").GetComponent<GestorCargaEscenas>());
         menu.goToMenu();
         Anfitrion.Fotogramas(3);
         Assert.Equal(100, ControlPersistencia.controlPersistencia.vidaPersonaje);

@@ -83,13 +83,9 @@ public class InventarioTests : PruebaJuego
     {
         Anfitrion.Mensaje(jugador, "OnTriggerEnter", objeto.GetComponent<Collider>());
         Anfitrion.Fotogramas(1);
-        CrossPlatformInputManager.SetButtonDown("Interaccion");
-        Anfitrion.Fotogramas(1);
-        CrossPlatformInputManager.SetButtonUp("Interaccion");
+        Interaccion();
     }
 
-    static void Clic(string ruta) => ExecuteEvents.Puntero(GameObject.Find(ruta), EventTriggerType.PointerClick, new PointerEventData());
-    static ObjetoEsperado Slot(int i) => GameObject.Find(Slots + "Slot" + i + "/Boton").GetComponent<ObjetoEsperado>();
     static string Texto(string ruta) => GameObject.Find(ruta).GetComponent<Text>().text;
     static bool Visible(string ruta) => GameObject.Find(ruta).GetComponent<Image>().enabled;
     static int[] Celdas(int categoria, int n) => Enumerable.Range(0, n).Select(j => CP.datosMapas[Mapa, categoria, j]).ToArray();

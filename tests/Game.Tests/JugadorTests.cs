@@ -55,26 +55,11 @@ public class JugadorTests : PruebaJuego
         cp.cantidadItemSlot[slot] = cantidad;
     }
 
-    static void Clic(string ruta) => ExecuteEvents.Puntero(GameObject.Find(ruta), EventTriggerType.PointerClick, new PointerEventData());
 
-    /// <summary>Taps the slot, then the use button, as the player does on the inventory screen.</summary>
-    static void Usar(int slot)
-    {
-        Clic("Interfaz/Inventario/PanelInventarioMarco/GestorSlots/Slot" + slot + "/Boton");
-        Clic("Interfaz/CanvasAccionesInventario/B_Usar");
-        Anfitrion.Fotogramas(1);
-    }
-
-    static ObjetoEsperado Slot(int i) => GameObject.Find("Interfaz/Inventario/PanelInventarioMarco/GestorSlots/Slot" + i + "/Boton").GetComponent<ObjetoEsperado>();
     static string Municion() => GameObject.Find("Interfaz/CanvasAccionesPj/PanelAccionesPj/B_Disparar/TextoMunicion").GetComponent<Text>().text;
-    static string Bocadillo() => GameObject.Find("Interfaz/CanvasBocadillos/Texto").GetComponent<Text>().text;
     static Image BarraVida() => GameObject.Find("Interfaz/CanvasAccionesPj/PanelAccionesPj/BarraVida").GetComponent<Image>();
     static ControlPersistencia CP => ControlPersistencia.controlPersistencia;
     static void Sonado(GameObject go, string clip) => Assert.Contains(go.GetComponent<AudioSource>().reproducidos, c => c != null && c.name == clip);
-
-    /// <summary>An inspector value kept in a [SerializeField] private field.</summary>
-    static void Inspector(object o, string campo, object valor) =>
-        o.GetType().GetField(campo, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, valor);
 
     static PointerEventData En(float x, float y) => new PointerEventData { position = new Vector2(x, y) };
 

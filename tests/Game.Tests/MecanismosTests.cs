@@ -76,18 +76,10 @@ public class MecanismosTests : PruebaJuego
         Anfitrion.Mensaje(jugador, "OnTriggerExit", zona.GetComponent<Collider>());
     }
 
-    static void Interactuar()
-    {
-        CrossPlatformInputManager.SetButtonDown("Interaccion");
-        Anfitrion.Fotogramas(1);
-        CrossPlatformInputManager.SetButtonUp("Interaccion");
-    }
-
     /// <summary>Inspector values, public or [SerializeField] private: name, value, name, value…</summary>
     static T Campos<T>(T o, params object[] nv)
     {
-        for (int i = 0; i < nv.Length; i += 2)
-            o.GetType().GetField((string)nv[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, nv[i + 1]);
+        for (int i = 0; i < nv.Length; i += 2) Inspector(o, (string)nv[i], nv[i + 1]);
         return o;
     }
 
@@ -105,19 +97,8 @@ public class MecanismosTests : PruebaJuego
         CP.idInventario[id] = id;
     }
 
-    static void Clic(string ruta) => ExecuteEvents.Puntero(GameObject.Find(ruta), EventTriggerType.PointerClick, new PointerEventData());
 
-    /// <summary>Taps the slot, then the use button, as on the inventory screen.</summary>
-    static void Usar(int slot)
-    {
-        Clic("Interfaz/Inventario/PanelInventarioMarco/GestorSlots/Slot" + slot + "/Boton");
-        Clic("Interfaz/CanvasAccionesInventario/B_Usar");
-        Anfitrion.Fotogramas(1);
-    }
 
-    static ObjetoEsperado Slot(int i) => GameObject.Find("Interfaz/Inventario/PanelInventarioMarco/GestorSlots/Slot" + i + "/Boton").GetComponent<ObjetoEsperado>();
-
-    static string Bocadillo() => GameObject.Find("Interfaz/CanvasBocadillos/Texto").GetComponent<Text>().text;
 
     // ---------------------------------------------------------------- Job 23: kitchen gas valves
 
@@ -157,7 +138,7 @@ public class MecanismosTests : PruebaJuego
         GestorPuzzleCocina gp = null;
         Mapa(20, (i, g) => gp = Cocina(g, out llaves));
         Entrar(gp.gameObject);
-        Interactuar();
+        Interaccion();
         Salir(gp.gameObject);
         Anfitrion.Segundos(5.5f);
         Assert.Equal(0, ge.posicionPuertas[0].estadoPuerta);
@@ -166,7 +147,7 @@ public class MecanismosTests : PruebaJuego
         foreach (int l in new[] { 3, 3, 2, 3 })
         {
             Entrar(llaves[l - 1].gameObject);
-            Interactuar();
+            Interaccion();
             Anfitrion.Segundos(1.7f);
             Salir(llaves[l - 1].gameObject);
         }
@@ -182,7 +163,7 @@ public class MecanismosTests : PruebaJuego
         GestorPuzzleCocina gp = null;
         Mapa(20, (i, g) => gp = Cocina(g, out _));
         Entrar(gp.gameObject);
-        Interactuar();
+        Interaccion();
         Anfitrion.Segundos(61);
         Assert.Equal("0.0", GameObject.Find("PanelIndicadores/Cronometro").GetComponent<Text>().text);
         Assert.Equal(0, CP.vidaPersonaje);
@@ -226,7 +207,7 @@ public class MecanismosTests : PruebaJuego
         GameObject direccion = null;
         Mapa(30, (i, g) => estatuas = Estatuas(g, out direccion));
         Entrar(direccion);
-        Interactuar();
+        Interaccion();
         Anfitrion.Segundos(4);
         Assert.Equal("Something must activate this mechanism.", Bocadillo());
         Assert.True(Mathf.Abs(Mathf.DeltaAngle(estatuas[1].eulerAngles.y, 0)) < 1);
@@ -236,7 +217,7 @@ public class MecanismosTests : PruebaJuego
         CP.datosMapas[22, 3, 0] = 1;
         Ir(30);
         Entrar(direccion);
-        Interactuar();
+        Interaccion();
         Anfitrion.Segundos(4);
         Assert.Equal(90, estatuas[1].eulerAngles.y, 0.5f);
     }
@@ -271,13 +252,13 @@ public class MecanismosTests : PruebaJuego
         {
             // Pushed from its side until its DetectorPosicion reaches the detector.
             Entrar(GameObject.Find("Fuente" + k + "/EmpujarCemento"));
-            Interactuar();
+            Interaccion();
             Anfitrion.Segundos(0.5f);
             Anfitrion.Mensaje(GameObject.Find("Detector" + k), "OnTriggerEnter", GameObject.Find("Fuente" + k + "/DetectorPosicion").GetComponent<Collider>());
             Anfitrion.Segundos(2);
             Assert.False(jugador.GetComponent<Empujar>().empujando);
             Entrar(valvula);
-            Interactuar();
+            Interaccion();
             Anfitrion.Segundos(14);
             Salir(valvula);
             Assert.Equal(k, CP.datosMapas[31, 2, 0]);
@@ -357,7 +338,7 @@ public class MecanismosTests : PruebaJuego
         });
         Quaternion reposo = pendulo.rotation;
         Entrar(GameObject.Find("PalancaPendulos"));
-        Interactuar();
+        Interaccion();
         Anfitrion.Segundos(6);
         Assert.Equal(1, CP.datosMapas[39, 2, 0]);
         Assert.Equal(5.5f, GameObject.Find("Reja").transform.localPosition.y, 0.01f);
@@ -497,7 +478,7 @@ public class MecanismosTests : PruebaJuego
     void Pulsar(string ruta, float segundos)
     {
         Entrar(GameObject.Find(ruta));
-        Interactuar();
+        Interaccion();
         Anfitrion.Segundos(segundos);
     }
 

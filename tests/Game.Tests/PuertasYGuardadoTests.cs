@@ -79,18 +79,11 @@ public class PuertasYGuardadoTests : PruebaJuego
     void Salir(Component c) { Anfitrion.Mensaje(jugador, "OnTriggerExit", c.GetComponent<Collider>()); Anfitrion.Fotogramas(1); }
 
     /// <summary>The on-screen "Interaccion" button pressed and released.</summary>
-    static void Interaccion()
+    static void Pulsar()
     {
-        CrossPlatformInputManager.SetButtonDown("Interaccion");
-        Anfitrion.Fotogramas(1);
-        CrossPlatformInputManager.SetButtonUp("Interaccion");
+        Interaccion();
         Anfitrion.Fotogramas(1);
     }
-
-    static void Clic(string ruta) => ExecuteEvents.Puntero(GameObject.Find(ruta), EventTriggerType.PointerClick, new PointerEventData());
-    static string Bocadillo() => GameObject.Find("Interfaz/CanvasBocadillos/Texto").GetComponent<Text>().text;
-    static void Inspector(object o, string campo, object valor) =>
-        o.GetType().GetField(campo, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, valor);
     bool Retenido => jugador.GetComponent<movAnimRbdy>().restringirMov;
 
     // Job 3
@@ -162,10 +155,10 @@ public class PuertasYGuardadoTests : PruebaJuego
         Entrar(GameObject.Find("Puerta0").transform);
         Entrar(p["extra"]);
 
-        Interaccion();
+        Pulsar();
         Assert.Equal("Esta cerrada", Bocadillo());
         Assert.Contains(GameObject.Find("Puerta0").GetComponent<AudioSource>().reproducidos, c => c.name == "PuertaBloqueada");
-        Interaccion();
+        Pulsar();
         Assert.Equal("Un cuadro viejo", Bocadillo());
     }
 
@@ -180,7 +173,7 @@ public class PuertasYGuardadoTests : PruebaJuego
             : new[] { Puerta("Puerta0", new Vector3(5, 0, 0), 8, 0), Puerta("Puerta1", new Vector3(-5, 0, 7), 8, 0) });
         Entrar(GameObject.Find("Puerta0").transform);
 
-        Interaccion();
+        Pulsar();
         Assert.True(Retenido);
         Anfitrion.Segundos(1.1f);
         Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
@@ -222,14 +215,14 @@ public class PuertasYGuardadoTests : PruebaJuego
         Puertas[] puertas = GameObject.Find("GestorEscena").GetComponent<GestorEscena>().posicionPuertas;
 
         Entrar(puertas[1]);
-        Interaccion();
+        Pulsar();
         Assert.Equal("Hace falta otra llave", Bocadillo());
         Assert.Equal(0, puertas[1].estadoPuerta);
         Assert.True(slot.ocupado);
         Salir(puertas[1]);
 
         Entrar(puertas[0]);
-        Interaccion();
+        Pulsar();
         Assert.Equal(1, puertas[0].estadoPuerta);
         Assert.Equal(1, CP.datosMapas[8, 0, 0]);
         Assert.False(slot.ocupado);
@@ -238,7 +231,7 @@ public class PuertasYGuardadoTests : PruebaJuego
 
         // Unlocked, it now leads on.
         Entrar(puertas[0]);
-        Interaccion();
+        Pulsar();
         Anfitrion.Segundos(1.1f);
         Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
     }
@@ -293,25 +286,25 @@ public class PuertasYGuardadoTests : PruebaJuego
         Transform mueble = GameObject.Find("Mueble").transform;
 
         Entrar(p["extra"]);
-        Interaccion();
+        Pulsar();
         Assert.Equal("Una estatua de bronce", Bocadillo());
         Salir(p["extra"]);
 
         // The push side takes the player; walking forward carries the furniture until released.
         Entrar(p["lado"]);
-        Interaccion();
+        Pulsar();
         Assert.Same(jugador.transform, mueble.parent);
         Anfitrion.Eje("Vertical", 1);
         Anfitrion.Segundos(1.5f);
         Anfitrion.Eje("Vertical", 0);
         Assert.True(mueble.position.z > 6.5f, "mueble en " + mueble.position);
-        Interaccion();
+        Pulsar();
         Assert.Null(mueble.parent);
         Vector3 dejado = mueble.position;
         Anfitrion.Segundos(0.5f);
 
         Entrar(p["escalera"]);
-        Interaccion();
+        Pulsar();
         Anfitrion.Segundos(1.2f);
         Assert.Equal(new Vector3(-2, 4, 10), jugador.transform.position);
         Assert.Equal(dejado, mueble.position);
@@ -331,7 +324,7 @@ public class PuertasYGuardadoTests : PruebaJuego
         Transform libro = GameObject.Find("PuntoGuardado").transform;
 
         Entrar(libro);
-        Interaccion();
+        Pulsar();
         Assert.True(panel.enabled);
         Assert.True(Retenido);
         CP.vidaPersonaje = 63;

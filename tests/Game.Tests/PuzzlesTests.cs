@@ -72,7 +72,6 @@ public class PuzzlesTests : PruebaJuego
         ExecuteEvents.Puntero(GameObject.Find("Interfaz/Inventario/PanelInfo/B_Cerrar"), EventTriggerType.PointerClick, new PointerEventData());
     }
 
-    static string Bocadillo() => GameObject.Find("Interfaz/CanvasBocadillos/Texto").GetComponent<Text>().text;
 
     /// <summary>A puzzle's root: tag Puzzle, its trigger and audio source.</summary>
     static GameObject Pieza<C>(string nombre) where C : Collider
@@ -130,10 +129,6 @@ public class PuzzlesTests : PruebaJuego
     }
 
     static AudioClip[] Clips(int n) => Enumerable.Range(0, n).Select(i => Escenas.Clip("Clip" + i)).ToArray();
-
-    /// <summary>An inspector value kept in a [SerializeField] private field.</summary>
-    static void Inspector(object o, string campo, object valor) =>
-        o.GetType().GetField(campo, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, valor);
 
     // Job 24
     [Fact]

@@ -62,7 +62,7 @@ namespace UnityEngine
         public static void Tecla(KeyCode k, bool abajo)
         {
             if (abajo && Input.teclas.Add(k)) Input.bajadas.Add(k);
-            if (!abajo && Input.teclas.Remove(k)) Input.subidas.Add(k);
+            if (!abajo) Input.teclas.Remove(k);
         }
         public static void Eje(string eje, float valor) => Input.ejes[eje] = valor;
         public static void Toques(params Touch[] t) { Input.toques.Clear(); Input.toques.AddRange(t); }

@@ -9,68 +9,52 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
         internal static void Avanzar(float paso)
         {
             frameCount++;
-            unscaledDeltaTime = paso;
             unscaledTime += paso;
             deltaTime = paso * timeScale;
             time += deltaTime;
         }
-        internal static void Reiniciar() { timeScale = 1; deltaTime = unscaledDeltaTime = time = unscaledTime = 0; frameCount = 0; fixedDeltaTime = 0.02f; }
+        internal static void Reiniciar() { timeScale = 1; deltaTime = time = unscaledTime = 0; frameCount = 0; fixedDeltaTime = 0.02f; }
     }
 
-    public enum KeyCode { None, Space, Return, Escape, LeftShift, X, Z, E, Q, W, A, S, D, Alpha1, Alpha2, Mouse0 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { LeftShift, X }
+    public enum TouchPhase { Began }
     public struct Touch
     {
-        public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
-        public Vector2 deltaPosition;
     }
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> teclas = new HashSet<KeyCode>(), bajadas = new HashSet<KeyCode>(), subidas = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> teclas = new HashSet<KeyCode>(), bajadas = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> ejes = new Dictionary<string, float>();
         internal static readonly List<Touch> toques = new List<Touch>();
         public static Vector3 mousePosition;
         public static bool GetKey(KeyCode k) => teclas.Contains(k);
         public static bool GetKeyDown(KeyCode k) => bajadas.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => subidas.Contains(k);
         public static float GetAxis(string eje) => ejes.TryGetValue(eje, out float v) ? v : 0;
-        public static float GetAxisRaw(string eje) => GetAxis(eje);
-        public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0);
-        public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0);
         public static int touchCount => toques.Count;
         public static Touch GetTouch(int i) => toques[i];
-        internal static void AntesDeUpdate() { }
-        internal static void DespuesDeFotograma() { bajadas.Clear(); subidas.Clear(); }
-        internal static void Reiniciar() { teclas.Clear(); bajadas.Clear(); subidas.Clear(); ejes.Clear(); toques.Clear(); mousePosition = Vector3.zero; }
+        internal static void DespuesDeFotograma() { bajadas.Clear(); }
+        internal static void Reiniciar() { teclas.Clear(); bajadas.Clear(); ejes.Clear(); toques.Clear(); mousePosition = Vector3.zero; }
     }
 
     public static class Debug
     {
         public static Action<string> salida = m => { };
         public static void Log(object m) => salida(m?.ToString());
-        public static void LogWarning(object m) => salida(m?.ToString());
-        public static void LogError(object m) => salida(m?.ToString());
         public static void DrawRay(Vector3 o, Vector3 d, Color c) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     public static class Application
     {
         public static string persistentDataPath = System.IO.Path.GetTempPath();
-        public static int targetFrameRate = -1;
-        public static void Quit() { }
     }
 
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
@@ -83,7 +67,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation = true;
     }
 }

@@ -16,8 +16,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int indice) { this.indice = indice; }
         public int buildIndex => indice;
         public string name => indice < 0 ? "DontDestroyOnLoad" : SceneManager.Nombre(indice);
-        public bool isLoaded => SceneManager.cargadas.Contains(indice);
-        public bool IsValid() => indice >= 0;
     }
 
     public static class SceneManager
@@ -50,18 +48,11 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCount => cargadas.Count;
-        public static int sceneCountInBuildSettings => Nombres().Length;
         public static Scene GetActiveScene() => new Scene(activa);
-        public static Scene GetSceneAt(int i) => new Scene(cargadas[i]);
-        public static bool SetActiveScene(Scene s) { activa = s.indice; return true; }
 
         public static void LoadScene(int i) => LoadScene(i, LoadSceneMode.Single);
-        public static void LoadScene(string n) => LoadScene(Indice(n), LoadSceneMode.Single);
-        public static void LoadScene(string n, LoadSceneMode m) => LoadScene(Indice(n), m);
         public static void LoadScene(int i, LoadSceneMode m) => LoadSceneAsync(i, m);
         public static AsyncOperation LoadSceneAsync(int i) => LoadSceneAsync(i, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string n) => LoadSceneAsync(Indice(n), LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string n, LoadSceneMode m) => LoadSceneAsync(Indice(n), m);
         public static AsyncOperation LoadSceneAsync(int i, LoadSceneMode m)
         {
             var op = new AsyncOperation();
@@ -75,8 +66,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
         public static AsyncOperation UnloadSceneAsync(string n) => UnloadSceneAsync(Indice(n));
-
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         /// <summary>Runs at the end of a frame: the loads and unloads asked for during it.</summary>
         internal static void ProcesarCargas()
@@ -106,12 +95,11 @@ namespace UnityEngine.SceneManagement
                     cargadas.Add(p.indice);
                     Anfitrion.Registrar("cargada " + p.indice + " " + Nombre(p.indice) + (p.modo == LoadSceneMode.Additive ? " (encima)" : ""));
                     Anfitrion.ConstruirEscena(p.indice);
-                    sceneLoaded?.Invoke(new Scene(p.indice), p.modo);
                 }
                 p.op.isDone = true;
             }
         }
 
-        internal static void Reiniciar() { cargadas = new List<int> { 0 }; activa = 0; pendientes.Clear(); sceneLoaded = null; }
+        internal static void Reiniciar() { cargadas = new List<int> { 0 }; activa = 0; pendientes.Clear(); }
     }
 }

@@ -9,13 +9,10 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition, sizeDelta = new Vector2(100, 100), pivot = new Vector2(0.5f, 0.5f), anchorMin, anchorMax;
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+        public Vector2 anchoredPosition, sizeDelta = new Vector2(100, 100);
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public class Canvas : Behaviour { public RenderMode renderMode; public Camera worldCamera; public int sortingOrder; }
-    public class CanvasGroup : Component { public float alpha = 1; public bool interactable = true, blocksRaycasts = true; }
+    public class Canvas : Behaviour { }
 
     public static class RectTransformUtility
     {
@@ -25,11 +22,6 @@ namespace UnityEngine
             Vector3 p = rect.position;
             local = new Vector2(screenPoint.x - p.x, screenPoint.y - p.y);
             return true;
-        }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-        {
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, null, out Vector2 l);
-            return rect.rect.Contains(l);
         }
     }
 }
@@ -42,16 +34,12 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> oyentes = new List<UnityAction>();
         public void AddListener(UnityAction a) => oyentes.Add(a);
-        public void RemoveListener(UnityAction a) => oyentes.Remove(a);
-        public void RemoveAllListeners() => oyentes.Clear();
         public void Invoke() { foreach (UnityAction a in oyentes.ToArray()) a(); }
     }
     public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> oyentes = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> a) => oyentes.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => oyentes.Remove(a);
-        public void RemoveAllListeners() => oyentes.Clear();
         public void Invoke(T0 v) { foreach (UnityAction<T0> a in oyentes.ToArray()) a(v); }
     }
 }
@@ -59,23 +47,18 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
-    public class EventSystem : UIBehaviour { public static EventSystem current; }
     public class BaseEventData { }
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, delta, pressPosition;
-        public GameObject pointerPress, pointerDrag, pointerEnter;
-        public int pointerId;
-        public Camera pressEventCamera, enterEventCamera;
+        public Vector2 position;
+        public GameObject pointerPress;
+        public Camera pressEventCamera;
     }
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+    public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Drag, BeginDrag, EndDrag }
 
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData d); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData d); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData d); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData d); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData d); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData d); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData d); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData d); }
@@ -107,9 +90,7 @@ namespace UnityEngine.EventSystems
                 {
                     case EventTriggerType.PointerDown: (c as IPointerDownHandler)?.OnPointerDown(d); break;
                     case EventTriggerType.PointerUp: (c as IPointerUpHandler)?.OnPointerUp(d); break;
-                    case EventTriggerType.PointerClick: (c as IPointerClickHandler)?.OnPointerClick(d); (c as UI.Button)?.Pulsar(); break;
-                    case EventTriggerType.PointerEnter: (c as IPointerEnterHandler)?.OnPointerEnter(d); break;
-                    case EventTriggerType.PointerExit: (c as IPointerExitHandler)?.OnPointerExit(d); break;
+                    case EventTriggerType.PointerClick: (c as UI.Button)?.Pulsar(); break;
                     case EventTriggerType.Drag: (c as IDragHandler)?.OnDrag(d); break;
                     case EventTriggerType.BeginDrag: (c as IBeginDragHandler)?.OnBeginDrag(d); break;
                     case EventTriggerType.EndDrag: (c as IEndDragHandler)?.OnEndDrag(d); break;
@@ -125,30 +106,25 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public Material material;
         public bool raycastTarget = true;
         public RectTransform rectTransform => transform as RectTransform;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
     }
     public class MaskableGraphic : Graphic { }
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public Sprite sprite, overrideSprite;
+        public enum Type { Filled = 3 }
+        public Sprite sprite;
         public float fillAmount = 1;
         public Type type;
-        public bool preserveAspect;
     }
-    public class RawImage : MaskableGraphic { public Texture texture; public Rect uvRect = new Rect(0, 0, 1, 1); }
-    public class Text : MaskableGraphic { public string text = ""; public int fontSize = 14; }
-    public class Selectable : UIBehaviour { public bool interactable = true; public bool IsInteractable() => interactable; public Graphic targetGraphic; public Image image => targetGraphic as Image; }
+    public class RawImage : MaskableGraphic { public Rect uvRect = new Rect(0, 0, 1, 1); }
+    public class Text : MaskableGraphic { public string text = ""; }
+    public class Selectable : UIBehaviour { public bool interactable = true; public bool IsInteractable() => interactable; public Graphic targetGraphic; }
     public class Button : Selectable
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
         internal void Pulsar() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
     }
-    public class Slider : Selectable { public float value, minValue, maxValue = 1; }
-    public class Toggle : Selectable { public bool isOn; }
-    public class ScrollRect : UIBehaviour { public RectTransform content; public Vector2 normalizedPosition; public float verticalNormalizedPosition = 1, horizontalNormalizedPosition; }
+    public class ScrollRect : UIBehaviour { public RectTransform content; }
 }

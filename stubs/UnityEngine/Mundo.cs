@@ -144,7 +144,6 @@ namespace UnityEngine
                 }
             }
             foreach (MonoBehaviour b in Activos()) if (b.iniciado && b.isActiveAndEnabled) Mensaje(b, "FixedUpdate");
-            Input.AntesDeUpdate();
             foreach (MonoBehaviour b in Activos()) if (b.iniciado && b.isActiveAndEnabled) Mensaje(b, "Update");
             foreach (GameObject go in objetos.ToList())
             {
@@ -165,7 +164,6 @@ namespace UnityEngine
             // The animators' step: scripts beside an Animator get OnAnimatorMove.
             foreach (MonoBehaviour b in Activos()) if (b.iniciado && b.isActiveAndEnabled && b.GetComponent<Animator>() is Animator a && a.enabled) Mensaje(b, "OnAnimatorMove");
             foreach (MonoBehaviour b in Activos()) if (b.iniciado && b.isActiveAndEnabled) Mensaje(b, "LateUpdate");
-            Extras.FinDeFotograma?.Invoke();
             foreach (var d in destrucciones.ToList())
             {
                 if (d.cuando > Time.time) continue;
@@ -177,12 +175,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Hooks other stand-in parts add to the frame (timelines, agents).</summary>
-    internal static class Extras
-    {
-        public static Action FinDeFotograma;
-    }
-
     public class YieldInstruction { }
     public class CustomYieldInstruction : YieldInstruction, IEnumerator
     {
@@ -192,17 +184,11 @@ namespace UnityEngine
         public void Reset() { }
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float segundos; public WaitForSeconds(float s) { segundos = s; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal float segundos; public WaitForSecondsRealtime(float s) { segundos = s; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; } public override bool keepWaiting => p(); }
 
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour duenio;
-        internal readonly IEnumerator raiz;
-        internal readonly string nombre;
         readonly Stack<IEnumerator> pila = new Stack<IEnumerator>();
         internal bool terminada;
         internal readonly int fotogramaInicio = Time.frameCount;
@@ -210,8 +196,7 @@ namespace UnityEngine
 
         internal Coroutine(MonoBehaviour duenio, IEnumerator rutina)
         {
-            this.duenio = duenio; raiz = rutina;
-            nombre = rutina.GetType().Name.Split('>')[0].TrimStart('<');
+            this.duenio = duenio;
             pila.Push(rutina);
         }
 
@@ -233,7 +218,6 @@ namespace UnityEngine
                 {
                     case null: return;
                     case WaitForSeconds w: { float fin = Time.time + w.segundos; espera = () => Time.time >= fin - 1e-5f; return; }
-                    case WaitForSecondsRealtime w: { float fin = Time.realtimeSinceStartup + w.segundos; espera = () => Time.realtimeSinceStartup >= fin - 1e-5f; return; }
                     case Coroutine c: espera = () => c.terminada; return;
                     case AsyncOperation op: espera = () => op.isDone; return;
                     case CustomYieldInstruction cy: if (cy.keepWaiting) { espera = () => !cy.keepWaiting; return; } continue;

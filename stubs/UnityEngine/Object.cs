@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,7 +23,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !(o is null) && !o.destruido;
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destruido;
         public override int GetHashCode() => base.GetHashCode();
-        public int GetInstanceID() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
@@ -33,7 +31,6 @@ namespace UnityEngine
             if (obj is null || obj.destruido) return;
             Mundo.destrucciones.Add((obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) { if (obj) Mundo.DestruirAhora(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -42,7 +39,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
-        public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).Cast<Object>().FirstOrDefault();
         public static Object[] FindObjectsOfType(Type t)
         {
             var res = new List<Object>();
@@ -59,9 +55,7 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clonador.Clonar(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clonador.Clonar(original, null, null, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clonador.Clonar(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clonador.Clonar(original, position, rotation, parent);
     }
 
     public class Component : Object
@@ -73,22 +67,16 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type t) => go.GetComponent(t);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public bool TryGetComponent<T>(out T c) { c = GetComponent<T>(); return c != null; }
-        public void SendMessage(string m) => go.SendMessage(m);
-        public void SendMessage(string m, object v) => go.SendMessage(m, v);
     }
 
     public class Behaviour : Component
     {
         bool habilitado = true;
-        internal bool despierto, iniciado, enOnEnable;
+        internal bool despierto, iniciado;
         public bool enabled
         {
             get => habilitado;
@@ -117,22 +105,9 @@ namespace UnityEngine
             c.Avanzar();
             return c;
         }
-        public Coroutine StartCoroutine(string metodo)
-        {
-            var m = GetType().GetMethod(metodo, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.terminada = true; }
-        public void StopCoroutine(IEnumerator rutina) { foreach (var c in corrutinas) if (c.raiz == rutina) c.terminada = true; }
-        public void StopCoroutine(string metodo) { foreach (var c in corrutinas) if (c.nombre == metodo) c.terminada = true; }
         public void StopAllCoroutines() { foreach (var c in corrutinas) c.terminada = true; }
 
-        public void Invoke(string metodo, float t) => invocaciones.Add(new Mundo.Invocacion { metodo = metodo, cuando = Time.time + t, intervalo = -1 });
         public void InvokeRepeating(string metodo, float t, float intervalo) => invocaciones.Add(new Mundo.Invocacion { metodo = metodo, cuando = Time.time + t, intervalo = intervalo });
-        public void CancelInvoke() => invocaciones.Clear();
-        public void CancelInvoke(string metodo) => invocaciones.RemoveAll(i => i.metodo == metodo);
-        public bool IsInvoking(string metodo) => invocaciones.Any(i => i.metodo == metodo);
-        public bool IsInvoking() => invocaciones.Count > 0;
     }
 
     public sealed class GameObject : Object
@@ -144,7 +119,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] tipos)
         {
             this.name = name;
@@ -155,10 +129,8 @@ namespace UnityEngine
             foreach (Type t in tipos) if (t != tt) AddComponent(t);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => activo;
         public bool activeInHierarchy => activo && !destruido && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public SceneManagement.Scene scene => new SceneManagement.Scene(escena);
         public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool valor)
@@ -210,9 +182,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string m) => Mundo.Mensaje(this, m);
-        public void SendMessage(string m, object v) => Mundo.Mensaje(this, m, v);
-
         public static GameObject Find(string ruta)
         {
             string[] partes = ruta.TrimStart('/').Split('/');
@@ -231,7 +200,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Mundo.objetos.Where(g => g && g.tag == tag && g.activeInHierarchy).ToArray();
     }
@@ -239,8 +207,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } }
 }

@@ -12,21 +12,15 @@ namespace UnityEngine.AI
     {
         Vector3 destino;
         bool conRuta;
-        public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
-        public bool isStopped, updatePosition = true, updateRotation = true, autoBraking = true;
+        public float speed = 3.5f, stoppingDistance;
+        public bool isStopped, updatePosition = true, updateRotation = true;
         public Vector3 velocity { get; set; }
         public Vector3 nextPosition { get => transform.position; set { if (updatePosition) transform.position = value; } }
-        public bool isOnNavMesh => true;
         public bool hasPath => conRuta;
-        public bool pathPending => false;
         public Vector3 destination { get => destino; set => SetDestination(value); }
         public float remainingDistance => conRuta ? Vector3.Distance(transform.position, destino) : 0;
         public bool SetDestination(Vector3 d) { destino = d; conRuta = true; return true; }
-        public void ResetPath() => conRuta = false;
-        public void Stop() => isStopped = true;
-        public void Resume() => isStopped = false;
         public bool Warp(Vector3 p) { transform.position = p; conRuta = false; return true; }
-        public void Move(Vector3 d) => transform.position += d;
 
         void Update()
         {
@@ -43,7 +37,7 @@ namespace UnityEngine.AI
 
 namespace UnityEngine.Playables
 {
-    public enum PlayState { Paused, Playing, Delayed }
+    public enum PlayState { Paused, Playing }
     public enum DirectorWrapMode { Hold, Loop, None }
     public class PlayableAsset : Object { public double duration = 1; }
 
@@ -55,13 +49,8 @@ namespace UnityEngine.Playables
         public double time, initialTime;
         public PlayState state { get; private set; }
         public double duration => playableAsset != null ? playableAsset.duration : 0;
-        public event Action<PlayableDirector> stopped;
         public void Play() { state = PlayState.Playing; }
-        public void Play(PlayableAsset a) { playableAsset = a; Play(); }
-        public void Pause() => state = PlayState.Paused;
-        public void Resume() => state = PlayState.Playing;
-        public void Stop() { bool sonaba = state == PlayState.Playing; state = PlayState.Paused; time = 0; if (sonaba) stopped?.Invoke(this); }
-        public void Evaluate() { }
+        public void Stop() { state = PlayState.Paused; time = 0; }
 
         void Awake() { if (playOnAwake) Play(); }
         void Update()
@@ -81,7 +70,6 @@ namespace UnityEngine.Playables
 namespace UnityEngine.Audio
 {
     public class AudioMixer : Object { }
-    public class AudioMixerGroup : Object { public AudioMixer audioMixer; }
     public class AudioMixerSnapshot : Object
     {
         public AudioMixer audioMixer;
@@ -96,7 +84,7 @@ namespace UnityStandardAssets.CrossPlatformInput
     public static class CrossPlatformInputManager
     {
         static readonly HashSet<string> pulsados = new HashSet<string>();
-        static readonly Dictionary<string, int> bajadas = new Dictionary<string, int>(), subidas = new Dictionary<string, int>();
+        static readonly Dictionary<string, int> bajadas = new Dictionary<string, int>();
         static readonly Dictionary<string, float> ejes = new Dictionary<string, float>();
 
         // Pressed between frames (by the host's pointer events), a button is down on the next frame.
@@ -104,25 +92,22 @@ namespace UnityStandardAssets.CrossPlatformInput
 
         public static bool GetButton(string n) => pulsados.Contains(n);
         public static bool GetButtonDown(string n) => EnEsteFotograma(bajadas, n);
-        public static bool GetButtonUp(string n) => EnEsteFotograma(subidas, n);
         public static float GetAxis(string n) => ejes.TryGetValue(n, out float v) ? v : 0;
-        public static float GetAxisRaw(string n) => GetAxis(n);
         public static void SetButtonDown(string n) { pulsados.Add(n); bajadas[n] = UnityEngine.Time.frameCount + 1; }
-        public static void SetButtonUp(string n) { pulsados.Remove(n); subidas[n] = UnityEngine.Time.frameCount + 1; }
+        public static void SetButtonUp(string n) { pulsados.Remove(n); }
         public static void SetAxis(string n, float v) => ejes[n] = v;
-        public static void SetAxisZero(string n) => ejes[n] = 0;
-        internal static void Reiniciar() { pulsados.Clear(); bajadas.Clear(); subidas.Clear(); ejes.Clear(); }
+        internal static void Reiniciar() { pulsados.Clear(); bajadas.Clear(); ejes.Clear(); }
     }
 }
 
 namespace UnityStandardAssets.ImageEffects
 {
     public class PostEffectsBase : UnityEngine.MonoBehaviour { }
-    public class Bloom : PostEffectsBase { public float bloomIntensity = 0.5f, bloomThreshold = 0.5f; public UnityEngine.Shader lensFlareShader, screenBlendShader, blurAndFlaresShader, brightPassFilterShader; }
+    public class Bloom : PostEffectsBase { public float bloomIntensity = 0.5f; public UnityEngine.Shader lensFlareShader, screenBlendShader, blurAndFlaresShader, brightPassFilterShader; }
     public class MotionBlur : PostEffectsBase { public float blurAmount = 0.8f; public UnityEngine.Shader shader; }
-    public class VignetteAndChromaticAberration : PostEffectsBase { public float intensity = 0.375f, chromaticAberration = 0.2f, blur; public UnityEngine.Shader vignetteShader, separableBlurShader, chromAberrationShader; }
+    public class VignetteAndChromaticAberration : PostEffectsBase { public float intensity = 0.375f, chromaticAberration = 0.2f; public UnityEngine.Shader vignetteShader, separableBlurShader, chromAberrationShader; }
 }
 
-public class CameraFilterPack_TV_WideScreenHorizontal : UnityEngine.MonoBehaviour { public float Size = 0.55f, Smooth = 0.01f; }
-public class CameraFilterPack_FX_EarthQuake : UnityEngine.MonoBehaviour { public float Speed = 15, X = 0.008f, Y = 0.008f; }
-public class CameraFilterPack_AAA_Blood_Plus : UnityEngine.MonoBehaviour { public float Blood_1, Blood_2, Blood_3, Blood_4, Blood_5, Blood_6, Blood_7, Blood_8, Blood_9, Blood_10, LightReflect = 0.5f; }
+public class CameraFilterPack_TV_WideScreenHorizontal : UnityEngine.MonoBehaviour { }
+public class CameraFilterPack_FX_EarthQuake : UnityEngine.MonoBehaviour { }
+public class CameraFilterPack_AAA_Blood_Plus : UnityEngine.MonoBehaviour { }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -21,7 +21,6 @@ namespace UnityEngine
         public Transform GetChild(int i) => hijos[i];
         public IEnumerator GetEnumerator() => hijos.ToArray().GetEnumerator();
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position; Quaternion rot = rotation;
@@ -46,11 +45,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.padre) if (t == p) return true; return false; }
-        public int GetSiblingIndex() => padre == null ? 0 : padre.hijos.IndexOf(this);
-        public void SetAsLastSibling() { if (padre != null) { padre.hijos.Remove(this); padre.hijos.Add(this); } }
-        public void SetAsFirstSibling() { if (padre != null) { padre.hijos.Remove(this); padre.hijos.Insert(0, this); } }
 
         public Vector3 lossyScale => padre == null ? localScale : Vector3.Scale(padre.lossyScale, localScale);
         public Vector3 position
@@ -75,16 +69,10 @@ namespace UnityEngine
             Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 d) => Translate(d, Space.Self);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
         public void Translate(Vector3 d, Space s) => position += s == Space.Self ? rotation * d : d;
-        public void Translate(float x, float y, float z, Space s) => Translate(new Vector3(x, y, z), s);
         public void Rotate(Vector3 e) => Rotate(e, Space.Self);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space s) => Rotate(new Vector3(x, y, z), s);
         public void Rotate(Vector3 e, Space s)
         {
             Quaternion q = Quaternion.Euler(e);
@@ -98,14 +86,6 @@ namespace UnityEngine
             if (s == Space.Self) localRotation = localRotation * q;
             else rotation = q * rotation;
         }
-        public void RotateAround(Vector3 punto, Vector3 eje, float angulo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angulo, eje);
-            position = punto + q * (position - punto);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform t) => LookAt(t.position, Vector3.up);
-        public void LookAt(Transform t, Vector3 up) => LookAt(t.position, up);
         public void LookAt(Vector3 p) => LookAt(p, Vector3.up);
         public void LookAt(Vector3 p, Vector3 up) { if ((p - position).sqrMagnitude > 0) rotation = Quaternion.LookRotation(p - position, up); }
     }

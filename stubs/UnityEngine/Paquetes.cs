@@ -1,7 +1,7 @@
 // Stand-in for Unity's NavMeshAgent (no navmesh: it walks straight at its destination), the
 // PlayableDirector (time runs with frames), the audio mixer, and the outside packages the scripts
 // use: UnityStandardAssets' CrossPlatformInput and ImageEffects, and three CameraFilterPack
-// behaviours (they keep their values; nothing draws). Not Unity, not those packages.
+// behaviours (nothing draws). Not Unity, not those packages.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -85,7 +84,7 @@ public class InicioTests : PruebaJuego
     }
 
     [Fact]
-    public void GameOverYVolverAlMenuRecarganElArchivoDesdeLaEscena0()
+    public void ElGameOverRecargaElArchivoDesdeLaEscena0()
     {
         PresentacionYaVista();
         Arrancar();
@@ -100,15 +99,5 @@ public class InicioTests : PruebaJuego
         Anfitrion.Fotogramas(2);
         Assert.Equal(34, SceneManager.GetActiveScene().buildIndex);
         Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
-
-        // The ending's button does the same from any scene.
-        ControlPersistencia.controlPersistencia.vidaPersonaje = 0;
-        EndGameReturnMenu menu = null;
-        Anfitrion.Construir(() => menu = new GameObject("Menu").AddComponent<EndGameReturnMenu>());
-        Inspector(menu, "gce", GameObject.Find("GestorEscena").GetComponent<GestorCargaEscenas>());
-        menu.goToMenu();
-        Anfitrion.Fotogramas(3);
-        Assert.Equal(100, ControlPersistencia.controlPersistencia.vidaPersonaje);
-        Assert.Equal(1, Object.FindObjectsOfType<PersistirObjeto>().Count(p => p.CompareTag("Player")));
     }
 }

@@ -105,6 +105,16 @@ public static class Program
             Console.WriteLine("presentacionInicial después: " + cp.presentacionInicial + ", escena guardada " + cp.numEscenaGuardado +
                 ", guardados " + cp.numSaves + " [" + string.Join(", ", cp.savesList) + "]");
         }
+        GestorSlots gs = UnityEngine.Object.FindObjectOfType<GestorSlots>();
+        if (gs != null)
+        {
+            var objetos = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < gs.slots.Length; i++)
+            {
+                if (gs.slots[i].objeto) objetos.Add(i + " " + gs.slots[i].objeto.nombreObjeto + " x" + gs.slots[i].cantidad);
+            }
+            Console.WriteLine("Inventario: " + (objetos.Count > 0 ? string.Join(", ", objetos) : "vacío"));
+        }
         Console.WriteLine("datos.dat " + (File.Exists(archivo) ? "existe" : "no existe") + "; excepciones: " + errores);
         return errores == 0 ? 0 : 1;
     }

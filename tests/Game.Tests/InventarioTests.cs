@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -38,17 +37,13 @@ public class InventarioTests : PruebaJuego
     /// prefabs BaseDatosObjetos restores slots from, by id) loads the saved map, built with what
     /// armarMapa adds to it.
     /// </summary>
-    void Continuar(Action<GameObject> armarMapa, Action<Transform> prefabs = null)
+    void Continuar(Action<GameObject> armarMapa)
     {
         Anfitrion.constructorEscenas = i =>
         {
             if (i == 0)
             {
                 Escenas.ConstruirEscena0();
-                Transform p = Escenas.Objeto("Prefabs", null).transform;
-                p.gameObject.SetActive(false);
-                prefabs?.Invoke(p);
-                GameObject.Find("Interfaz/Inventario").GetComponent<BaseDatosObjetos>().objetos = p.GetComponentsInChildren<AccionesInventario>(true);
             }
             else if (i == Mapa)
             {
@@ -61,20 +56,12 @@ public class InventarioTests : PruebaJuego
         jugador = GameObject.FindGameObjectWithTag("Player");
     }
 
-    /// <summary>An item as a map (or the prefab list) holds it: tag, trigger, sound.</summary>
-    static T Item<T>(Transform padre, string nombre, int id, int cantidad) where T : AccionesInventario
+    /// <summary>A pickup on the map: an instance of scene 0's prefab for item id.</summary>
+    static AccionesInventario Item(Transform mapa, int id, int cantidad)
     {
-        GameObject go = Escenas.Objeto(nombre, padre);
-        go.tag = "ObjetoInventario";
-        go.AddComponent<BoxCollider>().isTrigger = true;
-        go.AddComponent<AudioSource>().playOnAwake = false;
-        T item = go.AddComponent<T>();
-        item.idObjeto = id;
-        item.nombreObjeto = nombre;
-        item.descripcionObjeto = "Descripcion de " + nombre;
+        AccionesInventario item = UnityEngine.Object.Instantiate(GameObject.Find("Interfaz/Inventario").GetComponent<BaseDatosObjetos>().objetos[id]);
+        item.transform.SetParent(mapa, false);
         item.cantidad = cantidad;
-        item.itemConsumible = true;
-        item.iconoObjeto = new Sprite { name = nombre };
         return item;
     }
 
@@ -97,16 +84,16 @@ public class InventarioTests : PruebaJuego
         PartidaGuardada(null);
         Continuar(mapa => mapa.GetComponent<GestorEscena>().itemsMapa = items = new AccionesInventario[]
         {
-            Item<Llave1>(mapa.transform, "Llave", 4, 1),
-            Item<MunicionPistola>(mapa.transform, "Balas", 2, 6),
-            Item<MunicionPistola>(mapa.transform, "Balas", 2, 4),
+            Item(mapa.transform, 14, 0),
+            Item(mapa.transform, 3, 6),
+            Item(mapa.transform, 3, 4),
         });
         Assert.Equal(new[] { 1, 1, 1 }, Celdas(1, 3));
 
         Interactuar(items[0]);
         Assert.True(GameObject.Find(PanelInfo).GetComponent<Canvas>().enabled);
-        Assert.Equal("You have found Llave", Texto(PanelInfo + "/Contenido/Nombre"));
-        Assert.Equal("Descripcion de Llave", Texto(PanelInfo + "/Contenido/Descripcion"));
+        Assert.Equal("You have found Llave1", Texto(PanelInfo + "/Contenido/Nombre"));
+        Assert.Equal("Descripcion de Llave1", Texto(PanelInfo + "/Contenido/Descripcion"));
         Assert.Equal(0, Time.timeScale);
         Assert.False(items[0].gameObject.activeSelf);
         Assert.Equal(new[] { 0, 1, 1 }, Celdas(1, 3));
@@ -120,14 +107,14 @@ public class InventarioTests : PruebaJuego
         Clic(PanelInfo + "/B_Cerrar");
         Anfitrion.Fotogramas(1);
 
-        Assert.Equal(4, Slot(0).objeto.idObjeto);
-        Assert.Equal(2, Slot(1).objeto.idObjeto);
+        Assert.Equal(14, Slot(0).objeto.idObjeto);
+        Assert.Equal(3, Slot(1).objeto.idObjeto);
         Assert.Equal(10, Slot(1).cantidad);
         Assert.Equal("10", Slot(1).cantidadTxt.text);
         Assert.False(Slot(2).ocupado);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<MunicionPistola>(), m => m.transform.position.y == 1000);
-        Assert.Equal(new[] { 4, 2, 100 }, CP.idInventario.Take(3));
-        Assert.Equal(new[] { 1, 10, 0 }, CP.cantidadItemSlot.Take(3));
+        Assert.Equal(new[] { 14, 3, 100 }, CP.idInventario.Take(3));
+        Assert.Equal(new[] { 0, 10, 0 }, CP.cantidadItemSlot.Take(3));
         Assert.Equal(new[] { 0, 0, 0 }, Celdas(1, 3));
     }
 
@@ -137,14 +124,10 @@ public class InventarioTests : PruebaJuego
         PartidaGuardada(cp =>
         {
             cp.vidaPersonaje = 40;
-            cp.idInventario[0] = 0;
+            cp.idInventario[0] = 7;
             cp.cantidadItemSlot[0] = 1;
         });
-        Continuar(null, p =>
-        {
-            Medicamentos m = Item<Medicamentos>(p, "Medicina", 0, 1);
-            typeof(Medicamentos).GetField("vidaCuracion", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, 25);
-        });
+        Continuar(null);
         RectTransform marco = (RectTransform)GameObject.Find("Interfaz/Inventario/PanelInventarioMarco").transform;
         Assert.Equal(-165, marco.anchoredPosition.x);
         Clic("Interfaz/CanvasAccionesInventario/B_Inventario");
@@ -159,7 +142,7 @@ public class InventarioTests : PruebaJuego
 
         Clic("Interfaz/CanvasAccionesInventario/B_Info");
         Assert.True(GameObject.Find(PanelInfo).GetComponent<Canvas>().enabled);
-        Assert.Equal("Descripcion de Medicina", Texto(PanelInfo + "/Contenido/Descripcion"));
+        Assert.Equal("Descripcion de Medicamentos", Texto(PanelInfo + "/Contenido/Descripcion"));
         Clic(PanelInfo + "/B_Cerrar");
 
         Clic("Interfaz/CanvasAccionesInventario/B_Usar");
@@ -171,7 +154,7 @@ public class InventarioTests : PruebaJuego
         Assert.False(Visible("Interfaz/CanvasAccionesInventario/B_Usar"));
         Assert.Equal(100, CP.idInventario[0]);
         Assert.Equal(0, CP.cantidadItemSlot[0]);
-        Assert.Equal("You have used <color=green> Medicina</color>", Texto("Interfaz/CanvasBocadillos/Texto"));
+        Assert.Equal("You have used <color=green> Medicamentos</color>", Texto("Interfaz/CanvasBocadillos/Texto"));
         Anfitrion.Segundos(2.1f);
         Assert.False(medicina);
     }
@@ -179,28 +162,36 @@ public class InventarioTests : PruebaJuego
     [Fact]
     public void ElInventarioGuardadoSeRehaceAlEmpezarLaPartida()
     {
+        // A pistol in slot 0, a key in slot 2 and 13 rifle rounds in slot 3.
         PartidaGuardada(cp =>
         {
-            cp.idInventario[0] = 1;
-            cp.cantidadItemSlot[0] = 3;
-            cp.idInventario[2] = 0;
-            cp.cantidadItemSlot[2] = 1;
+            cp.idInventario[0] = 0;
+            cp.idInventario[2] = 14;
+            cp.idInventario[3] = 4;
+            cp.cantidadItemSlot[3] = 13;
         });
-        Continuar(null, p =>
-        {
-            Item<Llave1>(p, "Llave", 0, 1);
-            Item<MunicionPistola>(p, "Balas", 1, 6);
-        });
+        Continuar(null);
 
         // Built in scene 0, the slots' items are still there once the map has loaded.
-        Assert.Equal(1, Slot(0).objeto.idObjeto);
-        Assert.Equal(3, Slot(0).cantidad);
-        Assert.Equal(3, Slot(0).objeto.cantidad);
-        Assert.Equal("3", Slot(0).cantidadTxt.text);
+        Assert.IsType<Pistola>(Slot(0).objeto);
         Assert.False(Slot(1).ocupado);
-        Assert.Equal(0, Slot(2).objeto.idObjeto);
+        Assert.IsType<Llave1>(Slot(2).objeto);
         Assert.Equal(2, Slot(2).objeto.posicionSlot);
         Assert.False(Slot(2).objeto.GetComponent<Collider>().enabled);
+        Assert.IsType<MunicionFusil>(Slot(3).objeto);
+        Assert.Equal(13, Slot(3).cantidad);
+        Assert.Equal(13, Slot(3).objeto.cantidad);
+        Assert.Equal("13", Slot(3).cantidadTxt.text);
+
+        // Each one works: the pistol is drawn, the key is spent, the rounds want the rifle.
+        Usar(0);
+        Assert.True(jugador.GetComponent<movAnimRbdy>().pistola.activeSelf);
+        Assert.Equal(2, CP.armaActiva);
+        Usar(2);
+        Assert.False(Slot(2).ocupado);
+        Assert.Equal(100, CP.idInventario[2]);
+        Usar(3);
+        Assert.Equal("I need an assault rifle", Bocadillo());
     }
 
     [Fact]

@@ -17,36 +17,13 @@ public class JugadorTests : PruebaJuego
     /// A ControlPersistencia set up as the save file holds it (antes), then the player as scene 0
     /// holds it, with the item prefabs BaseDatosObjetos restores saved slots from (by id).
     /// </summary>
-    void Preparar(Action<ControlPersistencia> antes, Action<Transform> prefabsDeObjetos = null)
+    void Preparar(Action<ControlPersistencia> antes)
     {
         ControlPersistencia cp = NuevoControl();
         antes?.Invoke(cp);
-        Anfitrion.Construir(() =>
-        {
-            jugador = Escenas.ConstruirJugador();
-            Transform prefabs = Escenas.Objeto("Prefabs", null).transform;
-            prefabs.gameObject.SetActive(false);
-            prefabsDeObjetos?.Invoke(prefabs);
-            GameObject.Find("Interfaz/Inventario").GetComponent<BaseDatosObjetos>().objetos = prefabs.GetComponentsInChildren<AccionesInventario>(true);
-        });
+        jugador = Escenas.ConstruirJugador();
         mov = jugador.GetComponent<movAnimRbdy>();
         Anfitrion.Fotogramas(20);
-    }
-
-    /// <summary>An item prefab (id = its order under Prefabs), as a map's pickup holds it.</summary>
-    static T Item<T>(Transform prefabs, string nombre, int cantidad) where T : AccionesInventario
-    {
-        GameObject go = Escenas.Objeto(nombre, prefabs);
-        go.tag = "ObjetoInventario";
-        go.AddComponent<BoxCollider>().isTrigger = true;
-        go.AddComponent<AudioSource>().playOnAwake = false;
-        T item = go.AddComponent<T>();
-        item.idObjeto = prefabs.childCount - 1;
-        item.nombreObjeto = nombre;
-        item.cantidad = cantidad;
-        item.itemConsumible = cantidad > 0;
-        item.iconoObjeto = new Sprite { name = nombre };
-        return item;
     }
 
     static void Guardado(ControlPersistencia cp, int slot, int id, int cantidad)
@@ -151,11 +128,6 @@ public class JugadorTests : PruebaJuego
             Guardado(cp, 0, 0, 0);
             Guardado(cp, 1, 1, 0);
             Guardado(cp, 2, 2, 0);
-        }, p =>
-        {
-            Item<Pistola>(p, "Pistola", 0);
-            Item<Fusil>(p, "Fusil", 0);
-            Item<Ballesta>(p, "Ballesta", 0);
         });
         Image apuntar = GameObject.Find("Interfaz/CanvasAccionesPj/PanelAccionesPj/B_Apuntar").GetComponent<Image>();
         Assert.False(apuntar.enabled);
@@ -192,15 +164,9 @@ public class JugadorTests : PruebaJuego
             cp.armaActiva = 2;
             cp.municionPolicia = 4;
             cp.municionFlechas = 3;
-            Guardado(cp, 0, 0, 10);
-            Guardado(cp, 1, 1, 0);
-            Guardado(cp, 2, 3, 6);
-        }, p =>
-        {
-            Item<MunicionPistola>(p, "MunicionPistola", 10);
-            Item<Ballesta>(p, "Ballesta", 0);
-            PackFlechas normales = Item<PackFlechas>(p, "PackFlechas", 5);
-            Item<PackFlechasExplosivas>(p, "PackFlechasExplosivas", 6).guardarMunNormales = normales;
+            Guardado(cp, 0, 3, 10);
+            Guardado(cp, 1, 2, 0);
+            Guardado(cp, 2, 6, 6);
         });
         Assert.Equal("4", Municion());
 
@@ -225,7 +191,7 @@ public class JugadorTests : PruebaJuego
         Assert.Equal(6, CP.municionFlechasExplosivas);
         Assert.Same(mov.setProyectil[1], mov.proyectil);
         Assert.True(mov.verFlechaActiva[1].activeSelf);
-        Assert.Equal(2, CP.idInventario[2]);
+        Assert.Equal(5, CP.idInventario[2]);
         Assert.Equal(3, CP.cantidadItemSlot[2]);
         Assert.Equal("PackFlechas", CP.gestionSlots[2]);
         Assert.IsType<PackFlechas>(Slot(2).objeto);
@@ -239,8 +205,8 @@ public class JugadorTests : PruebaJuego
         Preparar(cp =>
         {
             cp.vidaPersonaje = 90;
-            Guardado(cp, 0, 0, 2);
-        }, p => Inspector(Item<Medicamentos>(p, "Medicamento", 2), "vidaCuracion", 25));
+            Guardado(cp, 0, 7, 2);
+        });
         Anfitrion.Segundos(0.5f);
         Assert.Equal(0.72f, BarraVida().fillAmount, 3);
 

@@ -17,21 +17,15 @@ public class MecanismosTests : PruebaJuego
     static ControlPersistencia CP => ControlPersistencia.controlPersistencia;
 
     /// <summary>
-    /// The player as scene 0 holds it (with the item prefabs its saved slots restore from), then
+    /// The player as scene 0 holds it, its saved slots holding the items of ids inventario, then
     /// map id loaded as the game loads it: its GestorEscena, one door (posicionPuertas[0]) and the
     /// pieces the test adds, rebuilt on every load of a map.
     /// </summary>
-    void Mapa(int id, Action<int, GestorEscena> piezas, Action<Transform> objetos = null)
+    void Mapa(int id, Action<int, GestorEscena> piezas, params int[] inventario)
     {
         NuevoControl();
-        Anfitrion.Construir(() =>
-        {
-            jugador = Escenas.ConstruirJugador();
-            Transform p = Escenas.Objeto("Prefabs", null).transform;
-            p.gameObject.SetActive(false);
-            objetos?.Invoke(p);
-            GameObject.Find("Interfaz/Inventario").GetComponent<BaseDatosObjetos>().objetos = p.GetComponentsInChildren<AccionesInventario>(true);
-        });
+        inventario.CopyTo(CP.idInventario, 0);
+        jugador = Escenas.ConstruirJugador();
         Anfitrion.constructorEscenas = i =>
         {
             if (!Escenas.EsMapa(i)) return;
@@ -83,19 +77,6 @@ public class MecanismosTests : PruebaJuego
         return o;
     }
 
-    /// <summary>A key item prefab whose id is its saved slot, held in the inventory from the start.</summary>
-    static void Item<T>(Transform prefabs) where T : AccionesInventario
-    {
-        int id = prefabs.childCount;
-        GameObject go = Escenas.Objeto(typeof(T).Name, prefabs);
-        go.AddComponent<BoxCollider>();
-        go.AddComponent<MeshRenderer>();
-        go.AddComponent<AudioSource>().playOnAwake = false;
-        T item = go.AddComponent<T>();
-        item.idObjeto = id;
-        item.nombreObjeto = typeof(T).Name;
-        CP.idInventario[id] = id;
-    }
 
 
 
@@ -293,7 +274,7 @@ public class MecanismosTests : PruebaJuego
             }
             gp.controlRejas = ranuras;
             g.puzzlesMapa = new GestorPuzzles[] { gp };
-        }, p => { Item<InsigniaLeon>(p); Item<InsigniaLeon>(p); });
+        }, 13, 13);
         Puertas puerta = ge.posicionPuertas[0];
         Assert.Equal(1, puerta.estadoPuerta);
 
@@ -408,7 +389,7 @@ public class MecanismosTests : PruebaJuego
     public void CadaObjetoClaveSeColocaSoloEnSuMapa()
     {
         int[] mapas = { 3, 16, 25, 33, 47 };
-        Mapa(3, Lugar, p => { Item<Palanca>(p); Item<Daga>(p); Item<Libro>(p); Item<Emblema>(p); Item<Estatuilla>(p); });
+        Mapa(3, Lugar, 8, 9, 10, 11, 12);
         for (int k = 0; k < 5; k++)
         {
             if (k > 0) Ir(mapas[k]);

@@ -21,21 +21,14 @@ public class PuertasYGuardadoTests : PruebaJuego
     /// restores saved slots from), then the map `primero` loads; every map index loaded builds
     /// the host's map plus piezas(index, map).
     /// </summary>
-    void Jugar(int primero, Action<int, GestorEscena> piezas, Action<Transform> prefabs = null)
+    void Jugar(int primero, Action<int, GestorEscena> piezas)
     {
         Anfitrion.constructorEscenas = i =>
         {
             GameObject mapa = Escenas.ConstruirMapa(i);
             if (mapa != null) piezas(i, mapa.GetComponent<GestorEscena>());
         };
-        Anfitrion.Construir(() =>
-        {
-            jugador = Escenas.ConstruirJugador();
-            Transform p = Escenas.Objeto("Prefabs", null).transform;
-            p.gameObject.SetActive(false);
-            prefabs?.Invoke(p);
-            GameObject.Find("Interfaz/Inventario").GetComponent<BaseDatosObjetos>().objetos = p.GetComponentsInChildren<AccionesInventario>(true);
-        });
+        jugador = Escenas.ConstruirJugador();
         SceneManager.LoadScene(primero);
         Anfitrion.Fotogramas(3);
     }
@@ -195,23 +188,15 @@ public class PuertasYGuardadoTests : PruebaJuego
     {
         NuevoControl();
         CP.datosMapas[8, 0, 0] = CP.datosMapas[8, 0, 1] = 0;
-        CP.idInventario[0] = 0;
+        CP.idInventario[0] = 14;
         Jugar(8, (i, ge) =>
         {
             ge.posicionPuertas = new[] { Puerta("Puerta0", new Vector3(0, 0, 6), 9, 0, "Cerrada con llave"), Puerta("Puerta1", new Vector3(3, 0, 6), 9, 0, "Hace falta otra llave") };
-            ge.posicionPuertas[0].llaveIdDesbloqueo = 0;
-            ge.posicionPuertas[1].llaveIdDesbloqueo = 1;
-        }, prefabs =>
-        {
-            GameObject llave = Etiquetado("Llave", "ObjetoInventario", Vector3.zero);
-            llave.transform.SetParent(prefabs, false);
-            llave.AddComponent<AudioSource>().playOnAwake = false;
-            Llave1 l = llave.AddComponent<Llave1>();
-            l.idObjeto = 0;
-            l.nombreObjeto = "Llave";
+            ge.posicionPuertas[0].llaveIdDesbloqueo = 14;
+            ge.posicionPuertas[1].llaveIdDesbloqueo = 15;
         });
         ObjetoEsperado slot = GameObject.Find("Interfaz/Inventario/PanelInventarioMarco/GestorSlots/Slot0/Boton").GetComponent<ObjetoEsperado>();
-        Assert.Equal(0, slot.objeto.idObjeto);
+        Assert.Equal(14, slot.objeto.idObjeto);
         Puertas[] puertas = GameObject.Find("GestorEscena").GetComponent<GestorEscena>().posicionPuertas;
 
         Entrar(puertas[1]);

@@ -111,9 +111,12 @@ namespace UnityEngine
             get
             {
                 Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * Vector3.right;
-                float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1));
+                // X from atan2, not asin: exact near ±90 and blind to a quaternion's drift from
+                // unit length. Forward within 1e-4 of vertical reads the whole turn in Y, Z 0.
+                double h = Math.Sqrt(f.x * f.x + f.z * f.z);
+                float ex = (float)Math.Atan2(-f.y, h);
                 float ey, ez;
-                if (Math.Cos(ex) > 1e-4)
+                if (h > 1e-4)
                 {
                     ey = (float)Math.Atan2(f.x, f.z);
                     ez = (float)Math.Atan2(r.y, u.y);

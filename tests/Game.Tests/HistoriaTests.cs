@@ -352,6 +352,20 @@ public class HistoriaTests : PruebaJuego
             Inspector(ev, "timeLine1", Timeline(5));
             Inspector(ev, "duracionEvento", 5f);
             Inspector(ev, "camaraEvento", Obj("CamaraTimeline").AddComponent<Camera>());
+
+            // Timed: doors slam behind the player. Their models stand on their side (X 270) and
+            // swing about their forward axis, which reads back in Y.
+            var bloquear = Evento<EventoBloquearPuerta>(ge, new Vector3(0, 0, -8));
+            bloquear.gameObject.AddComponent<AudioSource>().playOnAwake = false;
+            Transform izquierda = Obj("PuertaIzquierda", -1, -10).transform, derecha = Obj("PuertaDerecha", 1, -10).transform;
+            izquierda.localRotation = Quaternion.Euler(270, 270, 0);
+            derecha.localRotation = Quaternion.Euler(270, 90, 0);
+            Inspector(bloquear, "puertaIzquierda", izquierda);
+            Inspector(bloquear, "puertaDerecha", derecha);
+            Inspector(bloquear, "eventsCamPos", Obj("PuntoCamaraPuertas", 0, -4).transform);
+            BoxCollider bloqueo = Obj("Bloqueo", 0, -10).AddComponent<BoxCollider>();
+            bloqueo.enabled = false;
+            Inspector(bloquear, "puertaBloqueada", bloqueo);
         };
         Empezar(16);
         EventoVentana evento = Object.FindObjectOfType<EventoVentana>();
@@ -371,6 +385,16 @@ public class HistoriaTests : PruebaJuego
         Assert.True(principal.enabled);
         Assert.False(Mov.restringirMov);
         Assert.Equal(1, CP.datosMapas[16, 3, 0]);
+
+        Entrar(Object.FindObjectOfType<EventoBloquearPuerta>());
+        Anfitrion.Segundos(0.2f);
+        Assert.True(Mov.restringirMov);
+        Anfitrion.Segundos(3);
+        Assert.Equal(358, GameObject.Find("PuertaIzquierda").transform.localEulerAngles.y, 0.5f);
+        Assert.Equal(2, GameObject.Find("PuertaDerecha").transform.localEulerAngles.y, 0.5f);
+        Assert.True(GameObject.Find("Bloqueo").GetComponent<BoxCollider>().enabled);
+        Assert.False(Mov.restringirMov);
+        Assert.Equal(1, CP.datosMapas[16, 3, 1]);
 
         Recargar();
         Assert.False(Object.FindObjectOfType<EventoVentana>().disparadorEvento.enabled);

@@ -141,6 +141,7 @@ public class BtnInteraccionAcciones : MonoBehaviour
                 catch
                 {
                     actionObjects.Remove(actionObjects[0]);
+                    actualActionObject = null;
                 }
             }
         }
@@ -350,12 +351,16 @@ public class BtnInteraccionAcciones : MonoBehaviour
     private void OnTriggerExit(Collider col)
     {
 
-        // While pushing, the collider stays queued and current, so leaving the side trigger does
-        // not break the push.
+        // While pushing, the current collider stays queued and current, so leaving the side
+        // trigger does not break the push.
         if (!empujarAcciones.empujando)
         {
             actionObjects.Remove(col);
             actualActionObject = null;
+        }
+        else if (col != actualActionObject)
+        {
+            actionObjects.Remove(col);
         }
 
         switch (col.tag)
@@ -475,18 +480,19 @@ public class BtnInteraccionAcciones : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits 1.5 seconds after pickup before showing the text and playing the clip; itemDoc is read
-    /// after the wait, so leaving the trigger first clears it and makes this throw.
+    /// Waits 1.5 seconds after pickup before showing the text and playing the clip; the document is
+    /// kept before the wait, as leaving the trigger clears itemDoc.
     /// </summary>
     IEnumerator yieldExpresionRecogerDoc()
     {
+        ItemDocumento doc = itemDoc;
         yield return new WaitForSeconds(1.5f);
 
-        if(itemDoc.textoExpresion != string.Empty)
-            interfazTexto.escribirBocadillo(itemDoc.textoExpresion);
+        if(doc.textoExpresion != string.Empty)
+            interfazTexto.escribirBocadillo(doc.textoExpresion);
 
-        if (itemDoc.expresion)
-            audioSource.PlayOneShot(itemDoc.expresion);
+        if (doc.expresion)
+            audioSource.PlayOneShot(doc.expresion);
     }
 
     public void recogerDiarioEdward()

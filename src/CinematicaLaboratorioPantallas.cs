@@ -109,7 +109,7 @@ public class CinematicaLaboratorioPantallas : GestorEventos
     {
         fades.fadeCArgarEscena(true, 1.5f);
         eventosMapa.restringirMovimiento(true);
-        eventosMapa.deshabilitarEnemigos(false);
+        eventosMapa.deshabilitarEnemigos(true);
         // The cinematic loads after 1.4 s, just before the 1.5 s fade ends, so the switch happens
         // behind the fade.
         yield return new WaitForSeconds(1.4f);

@@ -196,7 +196,9 @@ public class ControlPersistencia : MonoBehaviour
             // Must be set before Deserialize for the type filter to apply.
             bf.Binder = new PlayerDataBinder();
             FileStream file = File.Open(rutaArchivo, FileMode.Open);
-            PlayerData data = (PlayerData)bf.Deserialize(file);
+            PlayerData data;
+            try { data = (PlayerData)bf.Deserialize(file); }
+            finally { file.Close(); }
             personajeActual = data.personajeActual;
             flechasActivas = data.flechasActivas;
             vidaPersonaje = data.vidaPersonaje;

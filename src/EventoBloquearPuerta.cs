@@ -48,10 +48,11 @@ public class EventoBloquearPuerta : GestorEventos
         else if (estadoEvento == 1)
         {
             disparadorEvento.enabled = false;
-            // Quaternion x and y components are passed as Euler degrees here. Only the Z values of
-            // -90 and 90 set the saved closed pose.
-            puertaIzquierda.localRotation = Quaternion.Euler(puertaIzquierda.localRotation.x, puertaIzquierda.localRotation.y,-90);
-            puertaDerecha.localRotation = Quaternion.Euler(puertaDerecha.localRotation.x, puertaDerecha.localRotation.y, 90);
+            puertaBloqueada.enabled = true;
+            // The doors keep their X and Y angles; the Z values of -90 and 90 set the saved
+            // closed pose.
+            puertaIzquierda.localRotation = Quaternion.Euler(puertaIzquierda.localEulerAngles.x, puertaIzquierda.localEulerAngles.y,-90);
+            puertaDerecha.localRotation = Quaternion.Euler(puertaDerecha.localEulerAngles.x, puertaDerecha.localEulerAngles.y, 90);
         }
     }
     public override void terminarEvento()
@@ -59,6 +60,7 @@ public class EventoBloquearPuerta : GestorEventos
         puertaBloqueada.enabled = true;
         personajeTemp.deshabilitarInterfazPj(false);
         personajeTemp.restringirMovimiento(false);
+        personajeTemp.deshabilitarEnemigos(false);
         personajeTemp.switchEventCam(eventsCamPos.position, transform.position + Vector3.up * 1.7f, 0, false, true);
         ControlPersistencia.controlPersistencia.datosMapas[temporalIdEvento[0], temporalIdEvento[1], temporalIdEvento[2]] = 1;      
     }

@@ -113,10 +113,10 @@ public class EventoHabitacionSecreta : GestorEventos
         sonidosEvento.reproducirSonido("ArranqueMecanismo");
 
         // This tests the quaternion's x component, not an angle in degrees. Rotating at 25 degrees
-        // per second lowers it until it drops below 0.58.
+        // per second raises it until it passes 0.58.
         while (true)
         {
-            if (basePalanca.rotation.x < 0.58f)
+            if (basePalanca.rotation.x > 0.58f)
             {
                 break;
             }

@@ -58,6 +58,7 @@ public class FinalBossFight : GestorEventos
 		{
 			// With isTrigger off, the box becomes a solid wall that blocks the way back.
 			disparadorEvento.isTrigger = false;
+			disparadorEvento.enabled = true;
 			this.enabled = false;
 		}
 	}
@@ -70,6 +71,7 @@ public class FinalBossFight : GestorEventos
 		// come before these lines.
 		personajeTemp.transform.position = posicionFinalPj.position;
 		disparadorEvento.isTrigger = false;
+		disparadorEvento.enabled = true;
 		puerta1.estadoPuerta = 0;
 		personajeTemp.offVisualComponentsCinematic(true);
 		fades.fadeCArgarEscena(false, 1.6f);

@@ -55,11 +55,11 @@ public class GestorEscena : MonoBehaviour
             ga = GetComponentInChildren<GestorAudios>();
         }
 
-        eventosMapaPj = player.GetComponent<EventosMapa>();
-        btnInteraccion=player.GetComponent<BtnInteraccionAcciones>();
-        movimientosPj =player.GetComponent<movAnimRbdy>();
         if (player != null)
         {
+            eventosMapaPj = player.GetComponent<EventosMapa>();
+            btnInteraccion=player.GetComponent<BtnInteraccionAcciones>();
+            movimientosPj =player.GetComponent<movAnimRbdy>();
             btnInteraccion.allCanvas.GetComponent<OrdenCamaras>().verCamaraPrincipal();
             btnInteraccion.allCanvas.enabled=true;
             movimientosPj.ge=this;

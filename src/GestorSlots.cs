@@ -19,9 +19,8 @@ public class GestorSlots : MonoBehaviour
     {
         for (int i = 0; i < slots.Length; i++)
         {
-            // Scan in order: an empty slot that comes before a matching stack gets the item, so
-            // duplicates stacks are possible. If every slot is full and none match, the item is
-            // not placed.
+            // Scan in order: an empty slot takes the item only when no slot holds a matching stack.
+            // If every slot is full and none match, the item is not placed.
             if (slots[i].ocupado)
             {
                 if (slots[i].objeto.idObjeto == objetoRecibido.idObjeto)
@@ -35,7 +34,7 @@ public class GestorSlots : MonoBehaviour
                     break;
                 }
             }
-            else
+            else if (!System.Array.Exists(slots, s => s.ocupado && s.objeto.idObjeto == objetoRecibido.idObjeto))
             {
                 slots[i].ponerNuevoObjeto(objetoRecibido, objetoRecibido.cantidad);
                 objetoRecibido.posicionSlot = i;

@@ -127,10 +127,15 @@ public class InterfazDocumentos : MonoBehaviour
                     this.listaDocumentos[i].stopCoroutines = true;
                 }
             }
-            // onEffect keeps a second blink coroutine from starting on the same button.
+            // onEffect keeps a second blink coroutine from starting on the same button; a running
+            // one is kept going.
             if (!this.listaDocumentos[indiceDoc].onEffect)
             {
                 this.listaDocumentos[indiceDoc].startSelectEffect();
+            }
+            else
+            {
+                this.listaDocumentos[indiceDoc].stopCoroutines = false;
             }
             efectoTexto(this.listaDocumentos[indiceDoc].textoDocumento, this.listaDocumentos[indiceDoc].tituloDocumento);            
         }

@@ -219,6 +219,10 @@ public class HistoriaTests : PruebaJuego
             ev.gce = ge.GetComponent<GestorCargaEscenas>();
             ev.policeman = Obj("Policia", 6, 12);
             Inspector(ev, "pjPosition", Obj("PosicionPj", 6, 9).transform);
+            var lab = Evento<CinematicaLaboratorioPantallas>(ge, new Vector3(0, 0, -8));
+            lab.gce = ev.gce;
+            Inspector(lab, "pjPosition", Obj("PosicionPjLab", 0, -12).transform);
+            Inspector(lab, "lookRot", Obj("MirarLab", 0, -20).transform);
         };
         Empezar(20);
         EventoHabitacionPolicia evento = Object.FindObjectOfType<EventoHabitacionPolicia>();
@@ -244,6 +248,19 @@ public class HistoriaTests : PruebaJuego
         evento = Object.FindObjectOfType<EventoHabitacionPolicia>();
         Assert.False(evento.disparadorEvento.enabled);
         Assert.False(evento.policeman.activeSelf);
+
+        // The lab screens: enemies stay still through the 60 s cinematic, and move again after.
+        Anfitrion.Segundos(3);
+        Entrar(Object.FindObjectOfType<CinematicaLaboratorioPantallas>());
+        Anfitrion.Segundos(3.5f);
+        Assert.Contains("cargada 46 CinematicLaboratorio (encima)", Anfitrion.registro);
+        Assert.True(Mov.pausarEnemigos);
+        Anfitrion.Segundos(58);
+        Assert.Contains("descargada 46 CinematicLaboratorio", Anfitrion.registro);
+        Assert.Equal(new Vector3(0, 0, -12), jugador.transform.position);
+        Assert.Equal(1, CP.datosMapas[20, 3, 1]);
+        Anfitrion.Segundos(2.1f);
+        Assert.False(Mov.pausarEnemigos);
     }
 
     [Fact]
@@ -366,6 +383,20 @@ public class HistoriaTests : PruebaJuego
             BoxCollider bloqueo = Obj("Bloqueo", 0, -10).AddComponent<BoxCollider>();
             bloqueo.enabled = false;
             Inspector(bloquear, "puertaBloqueada", bloqueo);
+
+            // The lever tilts from its upright rest pose, the gears turn, the gate rises.
+            var secreta = Evento<EventoHabitacionSecreta>(ge, new Vector3(8, 0, 0));
+            secreta.tag = "Mecanismo";
+            secreta.gameObject.AddComponent<PalancaHabitacionSecreta>();
+            secreta.gameObject.AddComponent<AudioSource>();
+            secreta.gameObject.AddComponent<sonidos>().listaSonidos = new[] { Escenas.Clip("ArranqueMecanismo") };
+            Escenas.Objeto("Base", secreta.transform);
+            Escenas.Objeto("PuntoCamara", secreta.transform, new Vector3(0, 2, -4));
+            secreta.reja = Escenas.Objeto("Reja", null, new Vector3(8, -3.5f, 6)).transform;
+            secreta.reja.rotation = Quaternion.Euler(-90, 0, 0);
+            secreta.engranes = new[] { Obj("Engrane").AddComponent<Animator>() };
+            secreta.audioEngranes = secreta.engranes[0].gameObject.AddComponent<AudioSource>();
+            secreta.imgStatuesRoom = Obj("ImagenEstatuas").AddComponent<Canvas>();
         };
         Empezar(16);
         EventoVentana evento = Object.FindObjectOfType<EventoVentana>();
@@ -386,6 +417,7 @@ public class HistoriaTests : PruebaJuego
         Assert.False(Mov.restringirMov);
         Assert.Equal(1, CP.datosMapas[16, 3, 0]);
 
+        Anfitrion.Segundos(2);
         Entrar(Object.FindObjectOfType<EventoBloquearPuerta>());
         Anfitrion.Segundos(0.2f);
         Assert.True(Mov.restringirMov);
@@ -395,9 +427,22 @@ public class HistoriaTests : PruebaJuego
         Assert.True(GameObject.Find("Bloqueo").GetComponent<BoxCollider>().enabled);
         Assert.False(Mov.restringirMov);
         Assert.Equal(1, CP.datosMapas[16, 3, 1]);
+        Anfitrion.Segundos(2);
+        Assert.False(Mov.pausarEnemigos);
+
+        EventoHabitacionSecreta secreta = Object.FindObjectOfType<EventoHabitacionSecreta>();
+        Entrar(secreta);
+        Anfitrion.Fotogramas(1);
+        Interaccion();
+        Anfitrion.Segundos(4);
+        Assert.Equal(71, secreta.transform.eulerAngles.x, 1f);
+        Anfitrion.Segundos(8.5f);
+        Assert.Equal(-3.3f, secreta.reja.localPosition.y, 0.05f);
+        Assert.Equal(1, CP.datosMapas[16, 3, 2]);
 
         Recargar();
         Assert.False(Object.FindObjectOfType<EventoVentana>().disparadorEvento.enabled);
+        Assert.True(GameObject.Find("Bloqueo").GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]

@@ -215,6 +215,7 @@ public class InventarioTests : PruebaJuego
         Assert.True(doc.gameObject.activeSelf);
 
         Interactuar(doc);
+        Anfitrion.Mensaje(jugador, "OnTriggerExit", doc.GetComponent<Collider>());
         Assert.False(doc.gameObject.activeSelf);
         Assert.Equal(1, CP.estadoLibros[3]);
         Assert.True(GameObject.Find("Interfaz/CanvasHistoria").GetComponent<Canvas>().enabled);

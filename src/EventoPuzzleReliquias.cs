@@ -59,6 +59,8 @@ public class EventoPuzzleReliquias : GestorEventos
 		{
 			disparadorEvento.enabled = false;
 			emblema.SetActive(true);
+			PuzzleTag.tag = "Puzzle";
+			PuzzleTag.GetComponent<ObjetosExtra>().enabled = false;
 		}
 	}
 

@@ -145,6 +145,7 @@ public class GestorCondicionesPuz : GestorPuzzles{
     public void salirPuzzle(){
 
 		fp.fade(true,1.0f);
+		objetoCamara.enabled=false;
 		ge.player.GetComponent<BtnInteraccionAcciones>().estadoCamaraPrincipal(true);
 		ge.habilitarPersonajePuzzle ();
 		for (int i = 0; i < hGeneralPuzzle.Length; ++i)

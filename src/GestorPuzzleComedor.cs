@@ -25,6 +25,15 @@ public class GestorPuzzleComedor : GestorPuzzles
     public GameObject itemLLave;
     [SerializeField] BoxCollider colPuzzle;
 
+    void Awake()
+    {
+        // Looked up here because GestorEscena.Start may call comprobarPuzzle before this Start.
+        if (colPuzzle == null)
+        {
+            colPuzzle = GetComponent<BoxCollider>();
+        }
+    }
+
     void Start()
     {
         //Defaults
@@ -40,11 +49,6 @@ public class GestorPuzzleComedor : GestorPuzzles
         {
             // Needs an object named "GestorEscena" in the scene when ge is not assigned.
             ge = GameObject.Find("GestorEscena").GetComponent<GestorEscena>();
-        }
-        //Colider
-        if (colPuzzle == null)
-        {
-            colPuzzle = GetComponent<BoxCollider>();
         }
         audioSource = GetComponent<AudioSource>();
     }

@@ -84,7 +84,7 @@ public class PulsarTeclas : MonoBehaviour
             {
                 direccion = -1;
             }
-            tr.Translate(tr.forward * Time.deltaTime*0.1f*direccion);
+            tr.Translate(Vector3.forward * Time.deltaTime*0.1f*direccion);
             if (tr.localPosition.z <= startPosZ)
             {
                 tr.localPosition = new Vector3(tr.localPosition.x, tr.localPosition.y, startPosZ);

@@ -149,7 +149,7 @@ public class PuzzlesTests : PruebaJuego
             g.itemLLave = Item(go.transform, 4, false);
             Inspector(g, "subtitulosPuzzle", new[] { "A key fell out." });
             Inspector(g, "audiosPuzzle", Clips(2));
-            Inspector(g, "colPuzzle", go.GetComponent<BoxCollider>());
+            // colPuzzle is left unassigned: the puzzle finds its own trigger.
             e = new RotacionPuzzle[4];
             for (int i = 0; i < 4; i++)
             {
@@ -243,6 +243,7 @@ public class PuzzlesTests : PruebaJuego
     {
         DragFlechas[] f = null;
         FadePuzzles fade = null;
+        Button salir = null;
         Preparar(13, m =>
         {
             GameObject go = Pieza<BoxCollider>("PuzzleFlechas");
@@ -250,6 +251,7 @@ public class PuzzlesTests : PruebaJuego
             g.objetoCamara = Hijo<Camera>("CamaraPuzzle", go.transform);
             Canvas c = Lienzo(go.transform, true, out fade);
             g.fp = fade;
+            salir = Boton(c.transform, g.salirPuzzle);
             // One row of 14 holes a unit apart; the arrows, all pointing right, start in all but
             // 0, 5, 9 and 13. The answer has hole 5 filled instead of 4.
             var h = new HuecosPuzzle[14];
@@ -295,6 +297,9 @@ public class PuzzlesTests : PruebaJuego
         Assert.Equal("Hueco5", f[3].huecoActual.name);
         Assert.Equal(5f, f[3].transform.localPosition.x, 3);
         Assert.Equal(1, CP.datosMapas[13, 2, 0]);
+        // Leaving turns the puzzle camera off.
+        ExecuteEvents.Puntero(salir.gameObject, EventTriggerType.PointerClick, new PointerEventData());
+        Assert.False(((GestorCondicionesPuz)puzzle).objetoCamara.enabled);
         Recargar();
     }
 
@@ -394,6 +399,8 @@ public class PuzzlesTests : PruebaJuego
             derecha = Escenas.Objeto("HojaDerecha", p.transform).transform;
 
             GameObject go = Pieza<BoxCollider>("ControlAcceso");
+            // The keypad hangs on a side wall.
+            go.transform.rotation = Quaternion.Euler(0, 90, 0);
             g = go.AddComponent<GestorControlAcceso>();
             g.secuenciaCorrecta = "274";
             g.audiosPuzzle = Clips(5);
@@ -437,8 +444,11 @@ public class PuzzlesTests : PruebaJuego
         }
         Pulsar(1, 3, 0);   // 2 7 1
         Assert.True(g.rendDigito3[0].enabled);
+        // Key 2 goes in along its own forward, then comes back.
+        Assert.InRange(teclas[1].transform.localPosition.z, 0.05f, 0.125f);
         Correr(2);
         Assert.False(g.rendDigito3[0].enabled);
+        Assert.Equal(0f, teclas[1].transform.localPosition.z);
         Assert.Equal(0, puerta.estadoPuerta);
         Assert.Equal(0, CP.datosMapas[47, 2, 0]);
         Pulsar(1, 3, 2);   // 2 7 4

@@ -66,9 +66,9 @@ public class AccionesCamaraCocina : MonoBehaviour
                     audioSource.PlayOneShot(audiosPuzzle[3]);
                 }
                 // With worldPositionStays false, the camera keeps its old local offset under the
-                // new anchor, so cases 4 and 5 zero it afterwards.
+                // new anchor, so cases 1, 4 and 5 zero it afterwards.
                 camara.transform.SetParent(posicionesCamara[0], false);
-                camara.transform.localPosition.Normalize();
+                camara.transform.localPosition = new Vector3(0, 0, 0);
                 break;
             case 2:
                 audioSource.PlayOneShot(audiosPuzzle[2]);

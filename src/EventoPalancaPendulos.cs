@@ -48,7 +48,7 @@ public class EventoPalancaPendulos : GestorPuzzles {
         {
             boxCol.enabled = false;
             reja.localPosition = new Vector3(reja.localPosition.x, 5.5f, reja.localPosition.z);
-            palanca.localRotation = Quaternion.Euler(-40f, palanca.localRotation.y, palanca.localRotation.z);
+            palanca.localRotation = Quaternion.Euler(-40f, palanca.localEulerAngles.y, palanca.localEulerAngles.z);
             manager.activarMecanismo = true;
 
         }
@@ -101,7 +101,7 @@ public class EventoPalancaPendulos : GestorPuzzles {
 
 
 
-		palanca.localRotation=Quaternion.Euler(-40,palanca.localRotation.y,palanca.localRotation.z);
+		palanca.localRotation=Quaternion.Euler(-40,palanca.localEulerAngles.y,palanca.localEulerAngles.z);
 		eventosMapa.switchEventCam(eventsCamPos.position, reja.position, 0f, false,true);
 		eventosMapa.restringirMovimiento(false);
 		eventosMapa.deshabilitarInterfazPj(false);

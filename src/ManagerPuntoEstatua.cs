@@ -50,7 +50,7 @@ public class ManagerPuntoEstatua : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        if(col.CompareTag("EstatuaPuzzle") && estatuaActualPunto)
+        if(col.CompareTag("EstatuaPuzzle") && col.transform == estatuaActualPunto)
         {
             if (estatuaActualPunto.name == estatuaCorrecta)
             {

@@ -81,9 +81,8 @@ public class ManagerPuzzleEstatuas : GestorPuzzles
             estatuas[4].position = new Vector3(posiciones[2].posicionPunto.x,estatuas[4].position.y,posiciones[2].posicionPunto.z);
             posiciones[3].estatuaActualPunto = estatuas[0];
             posiciones[0].estatuaActualPunto = estatuas[1];
-            // This passes a quaternion's x and z components and a raw 0.275 as Euler degrees, so
-            // the result is nearly the identity rotation rather than a copy of the current angles.
-            posiciones[0].estatuaActualPunto.rotation = Quaternion.Euler(new Vector3(posiciones[0].estatuaActualPunto.rotation.x, 0.275f, posiciones[0].estatuaActualPunto.rotation.z));
+            // The statue on spot 0 keeps its x and z angles and gets a yaw of 0.275 degrees.
+            posiciones[0].estatuaActualPunto.rotation = Quaternion.Euler(new Vector3(posiciones[0].estatuaActualPunto.eulerAngles.x, 0.275f, posiciones[0].estatuaActualPunto.eulerAngles.z));
             posiciones[1].estatuaActualPunto = estatuas[2];
             posiciones[4].estatuaActualPunto = estatuas[3];
             posiciones[2].estatuaActualPunto = estatuas[4];       
@@ -363,16 +362,16 @@ public class ManagerPuzzleEstatuas : GestorPuzzles
         audioSource.Play();
 
         eventosMapa.switchEventCam(eventsCamPos[1].position, estatuaSecreta.position + Vector3.up * 1.1f, 100f, false, false);
-        //rota la estatua hasta llegar a 0
+        //rota la estatua hasta llegar a 180
         while (true)
         {
-            // The loop checks eulerAngles.y although the turn is about the forward axis; it ends
-            // when Unity reports yaw above 180, and only then is the puzzle saved as solved.
+            // The turn is about the forward axis, so the loop ends when the roll (z) passes 180,
+            // the pose comprobarPuzzleCompletado restores; only then is the puzzle saved as solved.
             estatuaSecreta.Rotate(Vector3.forward, 15 * Time.deltaTime);
 
             //termina de reproducir un sonido y repoduce otro indicando finalizacion
             //del sonido de movimiento de estatuas
-            if (estatuaSecreta.eulerAngles.y > 180)
+            if (estatuaSecreta.eulerAngles.z > 180)
             {
                 audioSource.Stop();
                 audioSource.loop = false;

@@ -75,7 +75,7 @@ public class OscilacionPendulo : MonoBehaviour {
 			// can hit the player.
 			if (enPosicion==false){
 				
-				meshGuillotina.localRotation = Quaternion.Euler ( 0,meshGuillotina.localRotation.y,meshGuillotina.localRotation.z);
+				meshGuillotina.localRotation = Quaternion.Euler ( 0,meshGuillotina.localEulerAngles.y,meshGuillotina.localEulerAngles.z);
 				pendulumCollider.enabled=true;
 				enPosicion=true;
 				

@@ -197,10 +197,35 @@ public class MecanismosTests : PruebaJuego
         // to face the free point.
         CP.datosMapas[22, 3, 0] = 1;
         Ir(30);
+        // Statue 0 pushed through spot 0, which holds statue 1: the spot still holds statue 1.
+        foreach (string m in new[] { "OnTriggerEnter", "OnTriggerExit" })
+            Anfitrion.Mensaje(GameObject.Find("Punto0"), m, estatuas[0].GetComponent<Collider>());
         Entrar(direccion);
         Interaccion();
         Anfitrion.Segundos(4);
         Assert.Equal(90, estatuas[1].eulerAngles.y, 0.5f);
+    }
+
+    [Fact]
+    public void ConCadaEstatuaEnSuPuntoLaSecretaGiraYElPuzzleQuedaGuardado()
+    {
+        Transform[] estatuas = null;
+        GameObject direccion = null;
+        Mapa(30, (i, g) => estatuas = Estatuas(g, out direccion));
+        Entrar(direccion);
+        // Each spot's statue leaves it and the right one comes in; the statue the player faces
+        // (number 1) is the one slid onto each spot.
+        for (int i = 0; i < 5; i++)
+        {
+            ManagerPuntoEstatua punto = GameObject.Find("Punto" + i).GetComponent<ManagerPuntoEstatua>();
+            Anfitrion.Mensaje(punto.gameObject, "OnTriggerExit", punto.estatuaActualPunto.GetComponent<Collider>());
+            Anfitrion.Mensaje(punto.gameObject, "OnTriggerEnter", estatuas[i].GetComponent<Collider>());
+            Anfitrion.Segundos(5);
+        }
+        Anfitrion.Segundos(25);
+        Assert.Equal(1, CP.datosMapas[30, 2, 0]);
+        Assert.Equal(180, GameObject.Find("EstatuaSecreta").transform.eulerAngles.z, 1f);
+        Assert.False(jugador.GetComponent<movAnimRbdy>().restringirMov);
     }
 
     // ---------------------------------------------------------------- Job 31: fountains and bridge
@@ -307,12 +332,14 @@ public class MecanismosTests : PruebaJuego
             EventoPalancaPendulos ev = z.AddComponent<EventoPalancaPendulos>();
             ev.manager = gp;
             ev.palanca = ev.eventsCamPos = Escenas.Objeto("Palanca", z.transform).transform;
+            ev.palanca.localRotation = Quaternion.Euler(0, 90, 0);
             ev.reja = Escenas.Objeto("Reja", null, new Vector3(0, 2.5f, 14)).transform;
             ev.reja.rotation = Quaternion.Euler(90, 0, 0);
             Campos(ev, "audioSource", z.GetComponent<AudioSource>(), "sonidosVarios", Clips(2));
             pendulo = Escenas.Objeto("Pendulo", null, new Vector3(0, 6, 18)).transform;
             GameObject cuchilla = Zona("Cuchilla", "Untagged", new Vector3(0, -4, 0), pendulo);
             cuchilla.GetComponent<BoxCollider>().enabled = false;
+            cuchilla.transform.localRotation = Quaternion.Euler(20, 90, 0);
             cuchilla.AddComponent<DamagePendulum>();
             pendulo.gameObject.AddComponent<OscilacionPendulo>().manager = gp;
             g.puzzlesMapa = new GestorPuzzles[] { ev };
@@ -324,6 +351,20 @@ public class MecanismosTests : PruebaJuego
         Assert.Equal(1, CP.datosMapas[39, 2, 0]);
         Assert.Equal(5.5f, GameObject.Find("Reja").transform.localPosition.y, 0.01f);
         Assert.NotEqual(reposo, pendulo.rotation);
+        // The lever tilts to -40 and the blade straightens on x, both keeping their turn in y; the
+        // same once the solved map is loaded again.
+        void Giros()
+        {
+            Vector3 p = GameObject.Find("PalancaPendulos/Palanca").transform.localEulerAngles;
+            Vector3 h = GameObject.Find("Pendulo/Cuchilla").transform.localEulerAngles;
+            Assert.Equal(320, p.x, 0.1f);
+            Assert.Equal(90, p.y, 0.1f);
+            Assert.Equal(0, Mathf.DeltaAngle(h.x, 0), 0.1f);
+            Assert.Equal(90, h.y, 0.1f);
+        }
+        Giros();
+        Ir(39);
+        Giros();
 
         GameObject hoja = GameObject.Find("Pendulo/Cuchilla");
         Assert.True(hoja.GetComponent<BoxCollider>().enabled);

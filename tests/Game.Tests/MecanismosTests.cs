@@ -412,7 +412,7 @@ public class MecanismosTests : PruebaJuego
             case 33:
                 EventoPuzzleReliquias e = z.AddComponent<EventoPuzzleReliquias>();
                 e.emblema = h[0].gameObject;
-                e.PuzzleTag = Zona("Tablero", "Puzzle", new Vector3(0, 0, 10));
+                e.PuzzleTag = Zona("Tablero", "ObjetoExtra", new Vector3(0, 0, 10));
                 e.PuzzleTag.AddComponent<ObjetosExtra>();
                 e.eventCamPostion1 = h[1];
                 e.eventCamPostion2 = h[2];
@@ -445,6 +445,8 @@ public class MecanismosTests : PruebaJuego
             Anfitrion.Segundos(7);
             Assert.Equal(1, CP.datosMapas[mapas[k], 3, 0]);
             Assert.Null(Slot(k).objeto);
+            // The board the emblem opens loads as the puzzle again.
+            if (mapas[k] == 33) { Ir(33); Assert.Equal("Puzzle", GameObject.Find("Tablero").tag); }
         }
     }
 

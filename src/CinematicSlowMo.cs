@@ -78,6 +78,8 @@ public class CinematicSlowMo : MonoBehaviour
     /// </summary>
     public void ToggleSlowMo()
     {
+        // A ramp still running is stopped so it cannot undo the new one.
+        StopAllCoroutines();
         if (on == false) StartCoroutine(StartSlowMo());
         else StartCoroutine(StopSlowMo());
     }

@@ -8,7 +8,7 @@ public class GestorAmbientacionCam : MonoBehaviour
     void Start()
     {
         ambientacionCamara = FindObjectsOfType<GestorEfectos>();
-        // Each GestorEfectos gets activeEffectIndex(0, true) once for every entry equal to 1 in
+        // Each GestorEfectos gets activeEffectIndex(j, true) for every entry j equal to 1 in
         // efectosActivos.
         for (int i = 0; i < ambientacionCamara.Length; i++)
         {
@@ -16,7 +16,7 @@ public class GestorAmbientacionCam : MonoBehaviour
             {
                 if (efectosActivos[j] == 1)
                 {
-                    ambientacionCamara[i].activeEffectIndex(0, true);
+                    ambientacionCamara[i].activeEffectIndex(j, true);
                 }
             }
         }

@@ -30,8 +30,8 @@ public class GestorAudios : MonoBehaviour
     private void Awake()
     {                
         asMusicaAmbientacion = GetComponentsInChildren<AudioSource>();
-        // Runs in Awake, so the juegoNormal snapshot and at least one child source must already
-        // exist.
+        // Runs in Awake, so the juegoNormal snapshot and the child sources must already exist:
+        // at least three, since the other tracks are stopped two seconds later.
         PlaySceneMusic();
     }
 
@@ -47,6 +47,8 @@ public class GestorAudios : MonoBehaviour
 
     public void PlayDangerMusic()
     {
+        // A scene-music stop still pending would cut the danger track.
+        StopAllCoroutines();
         dangerActivation.TransitionTo(tiempoDangerActivation);
         asMusicaAmbientacion[2].Play();
         // Danger music starts at once. The other tracks stop one second later, so they overlap
@@ -70,6 +72,7 @@ public class GestorAudios : MonoBehaviour
     {
         juegoNormal.TransitionTo(tiempoTransicionMusicalSuave);
         asMusicaAmbientacion[0].Play();
+        StartCoroutine(yieldPlaySceneMusic());
     }
 
     IEnumerator yieldPlaySceneMusic()

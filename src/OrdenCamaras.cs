@@ -24,6 +24,7 @@ public class OrdenCamaras : MonoBehaviour {
 	}
 	
 	public void verCamaraPrincipal(){
+        StopAllCoroutines();
 		camaraPricipal.enabled=true;
         if (eventsCamera.orthographic) {
             eventsCamera.orthographic = false;
@@ -32,7 +33,7 @@ public class OrdenCamaras : MonoBehaviour {
         // have two ancestors.
         eventsCamTransf.parent = camaraPricipal.transform.parent.parent;
         eventsCamera.enabled =false;
-        eventsCamera.transform.localPosition = camaraPricipal.transform.position;
+        eventsCamera.transform.position = camaraPricipal.transform.position;
         eventsCamera.transform.rotation = camaraPricipal.transform.rotation;
         // The menu camera may be unassigned, so it is only disabled when present.
         if (CamaraMenu) {
@@ -49,6 +50,7 @@ public class OrdenCamaras : MonoBehaviour {
     /// <param name="orthographic">Determina si es del tipo ortografico (!perspective)</param>
     public void verCamaraEvento(Vector3 posicion, Vector3 direccion, float suavidad, bool orthographic)
     {
+        StopAllCoroutines();
         corrutina = StartVerCamaraEvento(posicion, direccion, suavidad, orthographic);
         StartCoroutine(corrutina);
     }
@@ -75,7 +77,8 @@ public class OrdenCamaras : MonoBehaviour {
         }
 
         // A nonzero suavidad eases the rotation each frame, e.g. 5*0.02 = 0.1 of the remaining
-        // angle, and the loop never ends on its own. Zero snaps at once.
+        // angle, and the loop runs until the next shot or the main camera stops it. Zero snaps
+        // at once.
         if (suavidad != 0)
         {
             while (true)

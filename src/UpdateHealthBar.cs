@@ -33,7 +33,7 @@ public class UpdateHealthBar : MonoBehaviour
         }
         if ((healthBar.fillAmount < 0.55f) && (healthBar.fillAmount >= 0.28f))
         {
-            healthBar.color = new Color(255, 237, 0);
+            healthBar.color = new Color(1f, 237f / 255f, 0f);
         }
         else if (healthBar.fillAmount < 0.28f)
         {
@@ -52,7 +52,7 @@ public class UpdateHealthBar : MonoBehaviour
         healthBar.fillAmount = 0.8f * (ammount / 100f);
         if ((healthBar.fillAmount < 0.55f) && (healthBar.fillAmount >= 0.28f))
         {
-            healthBar.color = new Color(255, 237, 0);
+            healthBar.color = new Color(1f, 237f / 255f, 0f);
         }
         else if (healthBar.fillAmount < 0.28f)
         {

@@ -341,17 +341,22 @@ public class camara : MonoBehaviour
                     }
                 }
                 m_Cam.localRotation = Quaternion.Slerp(m_Cam.localRotation, Quaternion.identity, 10 * Time.deltaTime);
-                // Angles read from 0 to 360, so a slight negative turn shows near 360 and fails
-                // this test. Only when both x and y read below 20 does the camera snap to zero and
-                // normal modes resume.
-                if (m_Cam.localEulerAngles.x < 20)
+                // Angles read from 0 to 360, so a slight negative turn shows near 360; DeltaAngle
+                // reads it as the small turn it is. Only when both x and y are within 20 of zero
+                // does the camera snap to zero and normal modes resume.
+                if (Mathf.Abs(Mathf.DeltaAngle(0, m_Cam.localEulerAngles.x)) < 20)
                 {
-                    if (m_Cam.localEulerAngles.y < 20)
+                    if (Mathf.Abs(Mathf.DeltaAngle(0, m_Cam.localEulerAngles.y)) < 20)
                     {
                         m_Cam.localEulerAngles = Vector3.zero;
                         eventoCamara = false;
                     }
                 }
+            }
+            else
+            {
+                // Already back at zero (the event ended before the camera turned).
+                eventoCamara = false;
             }
         }
     }
@@ -389,9 +394,9 @@ public class camara : MonoBehaviour
         pivotRay.origin = collisionPivot.position;
         pivotRay.direction = m_Cam.position- collisionPivot.position;
         Debug.DrawRay(pivotRay.origin, pivotRay.direction, Color.yellow);
-            // A solid hit within hitDistance places the camera on the hit point. A trigger hit
-            // leaves the camera where it is for that frame, neither moved nor reset.
-            if (Physics.Raycast(pivotRay, out hit, hitDistance, layerMask))
+            // Triggers are ignored, so a solid hit within hitDistance places the camera on the hit
+            // point, even with a trigger in front of it.
+            if (Physics.Raycast(pivotRay, out hit, hitDistance, layerMask, QueryTriggerInteraction.Ignore))
             {
                 if (hit.collider.isTrigger == false) {
                     Debug.DrawRay(pivotRay.origin, pivotRay.direction * hit.distance, Color.red);

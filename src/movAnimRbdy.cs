@@ -256,7 +256,7 @@ public class movAnimRbdy : MonoBehaviour
 					crossbowSight.enabled = true;
 					// Sent on entering aim so the animator knows whether there is ammo to fire.
 					anim.SetInteger ("ammo", municion);
-					if (armaActiva == 2) {
+					if (armaActiva == 1) {
 						sonidosScript.reproducirSonido ("ApuntarBallesta");
 					}
 					velocidad = 0;
@@ -599,6 +599,7 @@ public class movAnimRbdy : MonoBehaviour
 					ballesta.SetActive (false);
 					botonApuntar.enabled = false;
 					armaActiva = 0;
+					anim.SetInteger ("armaActiva", armaActiva);
 					municion = 0;
 					textoMunicion.text = string.Empty;
 				}

@@ -104,9 +104,11 @@ namespace UnityEngine
         public bool loop, playOnAwake = true;
         /// <summary>The clips played on this source, in order (what a listener would have heard).</summary>
         public readonly List<AudioClip> reproducidos = new List<AudioClip>();
-        public void Play() { reproducidos.Add(clip); }
+        /// <summary>From Play until Stop: clips have no length here.</summary>
+        public bool isPlaying { get; private set; }
+        public void Play() { reproducidos.Add(clip); isPlaying = true; }
         public void PlayOneShot(AudioClip c) => reproducidos.Add(c);
-        public void Stop() { }
+        public void Stop() { isPlaying = false; }
     }
 
     public static class AudioListener { public static float volume = 1; }

@@ -86,7 +86,7 @@ public class JugadorTests : PruebaJuego
     public void LaCamaraSigueMiraYSeRecentraConDobleToque()
     {
         Preparar(null);
-        Mapa(28, m => m.GetComponent<GestorEscena>().posicionInicialPersonaje.rotation = Quaternion.Euler(0, 90, 0));
+        GestorEscena ge = Mapa(28, m => m.GetComponent<GestorEscena>().posicionInicialPersonaje.rotation = Quaternion.Euler(0, 90, 0));
         Anfitrion.Fotogramas(2);
         Transform rig = mov.camaraScript.transform;
         OrdenCamaras orden = GameObject.Find("Interfaz").GetComponent<OrdenCamaras>();
@@ -113,6 +113,31 @@ public class JugadorTests : PruebaJuego
         Anfitrion.Fotogramas(30);
         Assert.InRange(rig.eulerAngles.y, 90f, girado - 0.5f);
         Assert.Equal(90f, mov.camaraScript.m_LookAngle, 2);
+
+        // An event turns the camera to a point above and to its left; once it ends, the camera
+        // comes back and leaves event mode.
+        Transform cam = Camera.main.transform;
+        mov.eventosMapa.eventoCamara(cam.position + cam.forward * 4 - cam.right * 3 + Vector3.up * 3, false);
+        Anfitrion.Fotogramas(30);
+        mov.eventosMapa.eventoCamara(Vector3.zero, true);
+        Anfitrion.Fotogramas(60);
+        Assert.False(mov.camaraScript.eventoCamara);
+        // One ended before the camera turned at all also leaves event mode.
+        mov.eventosMapa.eventoCamara(cam.position + cam.forward, false);
+        mov.eventosMapa.eventoCamara(Vector3.zero, true);
+        Anfitrion.Fotogramas(2);
+        Assert.False(mov.camaraScript.eventoCamara);
+
+        // A shot of the events camera with an eased turn, then the next map: the events camera is
+        // back on the main one and stays with it.
+        Anfitrion.constructorEscenas = i => Mapa(i);
+        mov.eventosMapa.switchEventCam(new Vector3(0, 2, 0), new Vector3(5, 2, 0), 5, false, false);
+        Anfitrion.Fotogramas(10);
+        ge.gce.cargarEscenaInicial();
+        Anfitrion.Fotogramas(30);
+        Transform ev = orden.eventsCamera.transform;
+        Assert.True(Vector3.Distance(cam.position, ev.position) < 0.01f, "at " + ev.position + " not " + cam.position);
+        Assert.True(Vector3.Angle(cam.forward, ev.forward) < 1, "facing " + ev.forward + " not " + cam.forward);
     }
 
     // Job 9
@@ -235,6 +260,7 @@ public class JugadorTests : PruebaJuego
         {
             cp.vidaPersonaje = 40;
             cp.vidaJohn = 100;
+            cp.armaActiva = 1;
             cp.datosMapas[24, 3, 2] = 1;
         });
         EventoIntercambioPj intercambio = null;
@@ -287,6 +313,9 @@ public class JugadorTests : PruebaJuego
         Assert.Equal(40, CP.vidaEdward);
         Assert.Equal(0.8f, BarraVida().fillAmount, 3);
         Assert.False(mov.restringirMov);
+        // The second one has no crossbow: it is put away, in the animator too.
+        Assert.False(mov.ballesta.activeSelf);
+        Assert.Equal(0, mov.anim.parametros["armaActiva"]);
 
         // The relic cinematic (handed on by the corridor gate's) brings back the first one, at 40.
         Anfitrion.Mensaje(reliquias.gameObject, "OnTriggerEnter", capsula);
@@ -299,16 +328,16 @@ public class JugadorTests : PruebaJuego
         Assert.Equal(0.32f, BarraVida().fillAmount, 3);
     }
 
-    // Job 14: pause, the map's camera look and slow motion.
+    // Job 14: pause, the map's camera look, slow motion and the music.
     [Fact]
     public void LaPausaYLaCamaraLentaCambianElTiempoYLosEfectos()
     {
         Preparar(null);
         Camera eventos = GameObject.Find("CamaraPersonaje/CamaraEventos").GetComponent<Camera>();
         GameObject alternar = null;
-        Mapa(28, m =>
+        GestorEscena ge = Mapa(28, m =>
         {
-            m.AddComponent<GestorAmbientacionCam>().efectosActivos = new[] { 1 };
+            m.AddComponent<GestorAmbientacionCam>().efectosActivos = new[] { 1, 1 };
             CinematicSlowMo lenta = Escenas.Objeto("SlowMo", m.transform).AddComponent<CinematicSlowMo>();
             Inspector(lenta, "camaraEvento", eventos);
             // A timeline switches this on and off.
@@ -317,9 +346,11 @@ public class JugadorTests : PruebaJuego
             alternar.AddComponent<ToggleSlowMotion>().slowMo = lenta;
         });
         Anfitrion.Fotogramas(2);
-        // The map's look: widescreen bars on both cameras.
+        // The map's look: widescreen bars and the earthquake on both cameras.
         Assert.True(Camera.main.GetComponent<CameraFilterPack_TV_WideScreenHorizontal>().enabled);
         Assert.True(eventos.GetComponent<CameraFilterPack_TV_WideScreenHorizontal>().enabled);
+        Assert.True(Camera.main.GetComponent<CameraFilterPack_FX_EarthQuake>().enabled);
+        Assert.True(eventos.GetComponent<CameraFilterPack_FX_EarthQuake>().enabled);
 
         // The pause button stops time, and again lets it run.
         Clic("Interfaz/CanvasAccionesPj/PanelAccionesPj/B_Pausa");
@@ -342,6 +373,30 @@ public class JugadorTests : PruebaJuego
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, AudioListener.volume);
         Assert.Equal(0f, eventos.GetComponent<UnityStandardAssets.ImageEffects.Bloom>().bloomIntensity);
+
+        // Switched off again while still slowing down: time and sound come back and stay.
+        alternar.SetActive(false);
+        alternar.SetActive(true);
+        Anfitrion.Fotogramas(3);
+        alternar.SetActive(false);
+        alternar.SetActive(true);
+        Anfitrion.Segundos(3);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1f, AudioListener.volume);
+
+        // Danger music, then the scene's music again: the danger track stops. Danger right after
+        // the scene's music (a boss at the map's start) keeps playing.
+        AudioSource[] pistas = ge.ga.GetComponentsInChildren<AudioSource>();
+        ge.ga.PlayDangerMusic();
+        Anfitrion.Segundos(2);
+        ge.ga.PlaySceneMusic();
+        Anfitrion.Segundos(3);
+        Assert.True(pistas[0].isPlaying);
+        Assert.False(pistas[2].isPlaying);
+        ge.ga.PlaySceneMusic();
+        ge.ga.PlayDangerMusic();
+        Anfitrion.Segundos(3);
+        Assert.True(pistas[2].isPlaying);
     }
 
     // Job 14: footsteps by floor and the highlight of what is near.

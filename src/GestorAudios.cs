@@ -16,7 +16,7 @@ public class GestorAudios : MonoBehaviour
     public AudioMixerSnapshot enemiesMusic;
 
     [SerializeField]
-    private AudioSource[] asMusicaAmbientacion=new AudioSource[3];
+    private AudioSource[] asMusicaAmbientacion=new AudioSource[tamActualVectorMusicaAmbiente];
 
     private const float tiempoTransicionMusicalTensa = 4f;
     private const float tiempoTransicionMusicalSuave = 2f;

@@ -30,10 +30,10 @@ public class GestorEscena : MonoBehaviour
 
     //Arrays objetos elementos de la escena
     public AccionesInventario[] itemsMapa = new AccionesInventario[0];
-    public GestorPuzzles[] puzzlesMapa = new GestorPuzzles[0x0];
+    public GestorPuzzles[] puzzlesMapa = new GestorPuzzles[0];
     public ItemDocumento[] documentos = new ItemDocumento[0];
-    public GestorEventos[] eventosMapa=new GestorEventos[0x0];
-    public EnemyManager[] enemigosMapa=new EnemyManager[0x0];
+    public GestorEventos[] eventosMapa=new GestorEventos[0];
+    public EnemyManager[] enemigosMapa=new EnemyManager[0];
 
     public GestorEventos presentacionAlInicio;
 
@@ -100,11 +100,11 @@ public class GestorEscena : MonoBehaviour
                 listoParaPasar = false;
             }
 
-            if(puzzlesMapa.Length > 0x0)
+            if(puzzlesMapa.Length > 0)
             {
                 // moverPersonajeFrentePuzzle moves the player to this slot, so posicionPuzzles
                 // needs at least one element.
-                posicionPuzzles[0] = puzzlesMapa[0x0].transform;
+                posicionPuzzles[0] = puzzlesMapa[0].transform;
             }
         }
         else

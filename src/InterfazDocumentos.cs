@@ -10,7 +10,7 @@ public class InterfazDocumentos : MonoBehaviour
     public Text CampoText;
     public Text titleText;
     public EventosMapa eventosMapa;
-    public AccionesBotonDocs[] listaDocumentos = new AccionesBotonDocs[0xe];
+    public AccionesBotonDocs[] listaDocumentos = new AccionesBotonDocs[14];
     [SerializeField]
     private ScrollRect contentScroll = null;
     private Vector2 scrollStart;

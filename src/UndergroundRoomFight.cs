@@ -115,7 +115,7 @@ public class UndergroundRoomFight : GestorEventos
         {
             // Polled once a second; the room collapses when the boss health reaches this
             // threshold, not when it dies.
-            if (vidaBoss.vida <= 108.00001f)
+            if (vidaBoss.vida <= 108)
             {
                 StartCoroutine(collapseRoom());
                 break;  

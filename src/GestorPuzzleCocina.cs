@@ -56,7 +56,7 @@ public class GestorPuzzleCocina : GestorPuzzles
         humo = uiCocinaPuzzle.transform.GetChild(1).GetComponent<RawImage>();
         btnInteraccion = ge.btnInteraccion;
         eventosMapa = ge.eventosMapaPj;
-        if (uiCocinaPuzzle != false)
+        if (uiCocinaPuzzle)
         {
             pc = uiCocinaPuzzle.GetComponentInChildren<PuzzleCocina>();
             pc.gpCocina = this;

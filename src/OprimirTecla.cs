@@ -70,8 +70,6 @@ public class OprimirTecla : MonoBehaviour{
 		
 		int direccion= 1;
 
-		Vector3 startFwd= tr.forward;
-		
 		while(true){
 			
 			tr.Rotate (Vector3.right, 38.0f * Time.deltaTime * direccion);

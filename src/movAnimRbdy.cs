@@ -516,14 +516,14 @@ public class movAnimRbdy : MonoBehaviour
 				drirFlecha = drirFlecha.normalized;
 
 				//Instanciamos un nuevo proyectil.
-				Flechas flecha = (Flechas)Instantiate (proyectil, origenDisparador.position, Quaternion.LookRotation (drirFlecha));
+				Flechas flecha = Instantiate (proyectil, origenDisparador.position, Quaternion.LookRotation (drirFlecha));
 				flecha.dirProy = drirFlecha;
 			} else {
 				//Si no apunta a nada en el rango del rayo, se manda la municion al frente como por defecto.
 				Vector3 drirFlecha = origenDisparador.forward;
 				drirFlecha = drirFlecha.normalized;
 
-				Flechas flecha = (Flechas)Instantiate (proyectil, origenDisparador.position, Quaternion.LookRotation (drirFlecha));
+				Flechas flecha = Instantiate (proyectil, origenDisparador.position, Quaternion.LookRotation (drirFlecha));
 				flecha.dirProy = drirFlecha;
 			}
 		}

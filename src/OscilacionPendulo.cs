@@ -17,7 +17,7 @@ public class OscilacionPendulo : MonoBehaviour {
 	public bool check;
 	
 	
-	[Range(0,360)][SerializeField] float _angle = 90.0f;  //angulo de inclinaci贸n
+	[Range(0,360)][SerializeField] float _angle = 90.0f;  //angulo de inclinación
 	
 	[Range(0,5)] [SerializeField] float _speed = 2;	//velocidad
 	
@@ -31,8 +31,8 @@ public class OscilacionPendulo : MonoBehaviour {
 	private Transform meshGuillotina;
 
 
-	private Quaternion _start;	//inicio de la rotaci贸n
-	private Quaternion _end;	//fin de la rotaci贸n
+	private Quaternion _start;	//inicio de la rotación
+	private Quaternion _end;	//fin de la rotación
 	
 	
 	[Range(0,10)] [SerializeField] float _startTime;

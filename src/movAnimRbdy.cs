@@ -31,7 +31,7 @@ public class movAnimRbdy : MonoBehaviour
 	//Variable para almacenar el pj actual
 	public int pjActivo;
 	//Variable para almacenar el arma actualmente seleccionada
-	//0.- GenÃ©rica 1.- Ballesta 2.- Pistola 3.- rifle de asalto
+	//0.- Genérica 1.- Ballesta 2.- Pistola 3.- rifle de asalto
 	public int armaActiva;
 	//Variable para almacenar el tipo de flechas actualmente activo
 	public int flechasActivas;
@@ -95,7 +95,7 @@ public class movAnimRbdy : MonoBehaviour
 	//Referencia a la interfaz virtual del joystick
 	public joy joystick;
 	public Empujar emp;
-	//Variable para comprobar si la animaciÃ³n estÃ¡ muerto
+	//Variable para comprobar si la animación está muerto
 	public bool muerto;
 	public bool restringirMov;
 	public bool pausarEnemigos;
@@ -305,7 +305,7 @@ public class movAnimRbdy : MonoBehaviour
 	{
 
 
-		//Si el personaje no tiene una animaciÃ³n de ataque, modificamos su velocidad y la direcciÃ³n del input
+		//Si el personaje no tiene una animación de ataque, modificamos su velocidad y la dirección del input
 		if (!atkReaccion) {
 			//Si no hay movimiento consideramos al personaje quieto.
 			if (v == 0 && h == 0) {
@@ -315,7 +315,7 @@ public class movAnimRbdy : MonoBehaviour
 				//Si el personaje tiene poco movimiento consideramos que va caminando.
 			} else if (Mathf.Abs (v) < 0.5f && Mathf.Abs (h) < .5f) {
 				velocidad = velCaminar;
-				//Si el personaje tiene mÃ¡s movimiento consideramos que va corriendo.
+				//Si el personaje tiene más movimiento consideramos que va corriendo.
 
 			} else if (Mathf.Abs (v) > 0.5f || Mathf.Abs (h) > .5f) {
 				velocidad = velCorrer;
@@ -324,7 +324,7 @@ public class movAnimRbdy : MonoBehaviour
 			if (v != 0 || h != 0) {
 				rotar (v, h);
 			}
-			//Si el personaje tiene una animaciÃ³n de ataque, no tenemos velocidad ni entrada de input
+			//Si el personaje tiene una animación de ataque, no tenemos velocidad ni entrada de input
 		} else {
 			velocidad *= 0;
 			rbody.velocity = new Vector3 (0, rbody.velocity.y, 0);
@@ -455,7 +455,7 @@ public class movAnimRbdy : MonoBehaviour
 
 		saveRot = Quaternion.Euler (rotHuesoX, 0, rotHuesoY);
 
-		//Modificamos la rotaciÃ³n del hueso
+		//Modificamos la rotación del hueso
 		hueso.localRotation = saveRot;
 
 		//Generamos un rayo desde la posición del arma dependiendo de la rotación actual del hueso.
